@@ -296,7 +296,7 @@ public class LANROREX_Hud : MonoBehaviour {
     }
 
 
-    public HUD_Button CreateGuiButton (string _sTextureName,  float _fX,  float _fY,  int _iZOrder, LANROREX_Statics.GuiAnchor _TextureAnchor, string _sText, TextAnchor _TextAnchor, Statics.FunctionDelegate _callBack, bool _bActive)
+    public HUD_Button CreateGuiButton (string _sTextureName,  float _fX,  float _fY,  int _iZOrder, LANROREX_Statics.GuiAnchor _TextureAnchor, string _sText, TextAnchor _TextAnchor, Statics.FunctionDelegate _callBack, bool _bActive = true)
     {
         Transform trsfObjectBackground = CreateGuiButtonProportionnalToTexture(_sTextureName, _fX, _fY,_iZOrder, _TextureAnchor, _callBack);
 
@@ -354,7 +354,7 @@ public class LANROREX_Hud : MonoBehaviour {
         return scrptButton;
     }
 
-    public HUD_Label CreateGuiLabel (string _sTextureName,  float _fX,  float _fY,  int _iZOrder, LANROREX_Statics.GuiAnchor _TextureAnchor, string _sText, TextAnchor _TextAnchor, Statics.FunctionDelegate _callBack)
+    public HUD_Label CreateGuiLabel (string _sTextureName,  float _fX,  float _fY,  int _iZOrder, LANROREX_Statics.GuiAnchor _TextureAnchor, string _sText, TextAnchor _TextAnchor, Statics.FunctionDelegate _callBack = null)
     {
         Transform trsfObjectBackground = CreateGuiLabelProportionnalToTexture(_sTextureName, _fX, _fY,_iZOrder, _TextureAnchor, _callBack);
         

@@ -1,0 +1,9 @@
+// Example host's Menu scene.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static void Menu()
+	{
+	}
+}

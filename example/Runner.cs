@@ -1,0 +1,112 @@
+// Example host: runs the game's frames on the engine stand-in, driven by an input script, one
+// command a line: "wait S", "click X Y", "press X Y", "move X Y", "release X Y", "tap NAME",
+// "hold KEY S", "show", "prefs". Screen points are pixels of the 1024x768 screen, origin at
+// the lower left. It prints each scene load, OpenURL, Quit and the engine's log lines.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+public class Runner
+{
+	public readonly StringBuilder sbOut = new StringBuilder();
+	readonly TextWriter writer;
+
+	public Runner(string _sPrefsPath, TextWriter _writer)
+	{
+		writer = _writer;
+		Engine.Log = Print;
+		PlayerPrefs.Open(_sPrefsPath);
+		Scenes.Register();
+		Engine.Start("Logo");
+	}
+
+	public void Print(string _sLine)
+	{
+		sbOut.AppendLine(_sLine);
+		if (writer != null) writer.WriteLine(_sLine);
+	}
+
+	public void Frames(int _iCount) { for (int i = 0; i < _iCount && !Engine.bQuit; i++) Engine.Frame(); }
+	public void Wait(float _fSeconds) { Frames(Mathf.CeilToInt(_fSeconds / Engine.fFrame)); }
+
+	public void Press(float _fX, float _fY) { Input.SetMouse(new Vector3(_fX, _fY, 0), true); Frames(1); }
+	public void Move(float _fX, float _fY) { Input.SetMouse(new Vector3(_fX, _fY, 0), true); Frames(1); }
+	public void Release(float _fX, float _fY) { Input.SetMouse(new Vector3(_fX, _fY, 0), false); Frames(2); }
+	public void Click(float _fX, float _fY) { Press(_fX, _fY); Release(_fX, _fY); }
+
+	// clicks where the main camera sees the named object
+	public bool Tap(string _sName)
+	{
+		GameObject go = null;
+		foreach (GameObject o in Engine.AllObjects()) if (o.active && o.name.Replace("(Clone)", "") == _sName) { go = o; break; }
+		if (go == null || Camera.main == null) { Print("[runner] nothing named " + _sName + " to tap"); return false; }
+		Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
+		Click(p.x, p.y);
+		return true;
+	}
+
+	public void Hold(KeyCode _key, float _fSeconds)
+	{
+		Input.SetKeys(new[] { _key });
+		Wait(_fSeconds);
+		Input.SetKeys(new KeyCode[0]);
+	}
+
+	// each active GUITexture's name and rect and each active GUIText's text, top to bottom
+	public string Show()
+	{
+		List<KeyValuePair<float, string>> lines = new List<KeyValuePair<float, string>>();
+		foreach (GameObject go in Engine.AllObjects())
+		{
+			if (!go.active) continue;
+			GUITexture tex = go.GetComponent<GUITexture>();
+			if (tex != null && tex.enabled)
+			{
+				Rect r = tex.pixelInset;
+				lines.Add(new KeyValuePair<float, string>(r.y + r.height / 2, string.Format(CultureInfo.InvariantCulture, "  [{0}] x={1:F0} y={2:F0} w={3:F0} h={4:F0}", go.name.Replace("(Clone)", ""), r.x, r.y, r.width, r.height)));
+			}
+			GUIText txt = go.GetComponent<GUIText>();
+			if (txt != null && txt.enabled && txt.text.Length > 0)
+				lines.Add(new KeyValuePair<float, string>(txt.pixelOffset.y, string.Format(CultureInfo.InvariantCulture, "  \"{0}\" at {1:F0},{2:F0}", txt.text.Replace("\n", " / "), txt.pixelOffset.x, txt.pixelOffset.y)));
+		}
+		lines.Sort((a, b) => b.Key.CompareTo(a.Key));
+		StringBuilder sb = new StringBuilder("--- screen (" + Application.loadedLevelName + ") ---\n");
+		foreach (KeyValuePair<float, string> l in lines) sb.Append(l.Value).Append('\n');
+		return sb.ToString().TrimEnd('\n');
+	}
+
+	public string Prefs()
+	{
+		StringBuilder sb = new StringBuilder("--- prefs ---\n");
+		foreach (KeyValuePair<string, object> kv in PlayerPrefs.All()) sb.Append("  ").Append(kv.Key).Append(" = ").Append(kv.Value).Append('\n');
+		return sb.ToString().TrimEnd('\n');
+	}
+
+	public void Run(TextReader _script)
+	{
+		string sLine;
+		while ((sLine = _script.ReadLine()) != null && !Engine.bQuit)
+		{
+			string[] t = sLine.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (t.Length == 0 || t[0].StartsWith("#")) continue;
+			Print("> " + sLine.Trim());
+			switch (t[0])
+			{
+				case "wait": Wait(F(t[1])); break;
+				case "click": Click(F(t[1]), F(t[2])); break;
+				case "press": Press(F(t[1]), F(t[2])); break;
+				case "move": Move(F(t[1]), F(t[2])); break;
+				case "release": Release(F(t[1]), F(t[2])); break;
+				case "tap": Tap(t[1]); break;
+				case "hold": Hold((KeyCode)Enum.Parse(typeof(KeyCode), t[1]), F(t[2])); break;
+				case "show": Print(Show()); break;
+				case "prefs": Print(Prefs()); break;
+				default: Print("[runner] unknown command " + t[0]); break;
+			}
+		}
+	}
+	static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }
+}

@@ -58,7 +58,7 @@ public class Runner
 	// each active GUITexture's name and rect and each active GUIText's text, top to bottom
 	public string Show()
 	{
-		List<KeyValuePair<float, string>> lines = new List<KeyValuePair<float, string>>();
+		List<KeyValuePair<Vector2, string>> lines = new List<KeyValuePair<Vector2, string>>();
 		foreach (GameObject go in Engine.AllObjects())
 		{
 			if (!go.active) continue;
@@ -66,15 +66,15 @@ public class Runner
 			if (tex != null && tex.enabled)
 			{
 				Rect r = tex.pixelInset;
-				lines.Add(new KeyValuePair<float, string>(r.y + r.height / 2, string.Format(CultureInfo.InvariantCulture, "  [{0}] x={1:F0} y={2:F0} w={3:F0} h={4:F0}", go.name.Replace("(Clone)", ""), r.x, r.y, r.width, r.height)));
+				lines.Add(new KeyValuePair<Vector2, string>(new Vector2(r.x, r.y + r.height / 2), string.Format(CultureInfo.InvariantCulture, "  [{0}] x={1:F0} y={2:F0} w={3:F0} h={4:F0}", go.name.Replace("(Clone)", ""), r.x, r.y, r.width, r.height)));
 			}
 			GUIText txt = go.GetComponent<GUIText>();
 			if (txt != null && txt.enabled && txt.text.Length > 0)
-				lines.Add(new KeyValuePair<float, string>(txt.pixelOffset.y, string.Format(CultureInfo.InvariantCulture, "  \"{0}\" at {1:F0},{2:F0}", txt.text.Replace("\n", " / "), txt.pixelOffset.x, txt.pixelOffset.y)));
+				lines.Add(new KeyValuePair<Vector2, string>(txt.pixelOffset, string.Format(CultureInfo.InvariantCulture, "  \"{0}\" at {1:F0},{2:F0}", txt.text.Replace("\n", " / "), txt.pixelOffset.x, txt.pixelOffset.y)));
 		}
-		lines.Sort((a, b) => b.Key.CompareTo(a.Key));
+		lines.Sort((a, b) => a.Key.y != b.Key.y ? b.Key.y.CompareTo(a.Key.y) : a.Key.x.CompareTo(b.Key.x));
 		StringBuilder sb = new StringBuilder("--- screen (" + Application.loadedLevelName + ") ---\n");
-		foreach (KeyValuePair<float, string> l in lines) sb.Append(l.Value).Append('\n');
+		foreach (KeyValuePair<Vector2, string> l in lines) sb.Append(l.Value).Append('\n');
 		return sb.ToString().TrimEnd('\n');
 	}
 

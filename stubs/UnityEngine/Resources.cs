@@ -170,8 +170,7 @@ namespace UnityEngine
 	}
 
 	// Instantiate: copies a hierarchy with its components; references inside the copy point at
-	// the copy, others are kept. Scripts copy their public and [SerializeField] fields, as the
-	// engine serializes them; engine components copy their own state.
+	// the copy, others are kept. Scripts copy their public fields, as the engine serializes them; engine components copy their own state.
 	internal static class Cloner
 	{
 		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
@@ -224,7 +223,7 @@ namespace UnityEngine
 			l = new List<FieldInfo>();
 			for (Type t = type; t != null && t.Assembly != typeof(Object).Assembly; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly) l.Add(f);
+					if (f.IsPublic && !f.IsInitOnly) l.Add(f);
 			serialized[type] = l;
 			return l;
 		}
@@ -243,7 +242,4 @@ namespace UnityEngine
 			return v;
 		}
 	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 }

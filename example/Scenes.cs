@@ -10,6 +10,7 @@ public static partial class Scenes
 		Engine.RegisterScene("Logo", Logo);
 		Engine.RegisterScene("LevelLoader", LevelLoader);
 		Engine.RegisterScene("Menu", Menu);
+		for (int i = 0; i < 5; i++) Engine.RegisterScene("Level" + i, Level);
 	}
 
 	// a silent clip of the given length
@@ -39,6 +40,14 @@ public static partial class Scenes
 		scrptVariables.scrptHud = _go.AddComponent<LANROREX_Hud>();
 		scrptVariables.scrptHud.scrptVariables = scrptVariables;
 		return scrptVariables;
+	}
+
+	// a bare level until the level's objects come
+	static void Level()
+	{
+		GameObject goCamera = new GameObject("Main Camera");
+		goCamera.tag = "MainCamera";
+		goCamera.AddComponent<Camera>();
 	}
 
 	static void Logo()

@@ -15,7 +15,7 @@ public class MenuTests
 		runner.Wait(8.5f);
 		return runner;
 	}
-	static LANROREX_SavedVariables Saved() { return Object.FindObjectOfType<LANROREX_SavedVariables>(); }
+	static LANROREX_SavedVariables Saved() { return GameObject.FindGameObjectWithTag("SavedVariables").GetComponent<LANROREX_SavedVariables>(); }
 
 	[Fact]
 	public void TheMuteButtonMutesAndTheUnmuteButtonUndoesIt()

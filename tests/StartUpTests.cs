@@ -51,6 +51,6 @@ public class StartUpTests
 		string sScreen = runner.Show();
 		Assert.Contains("\"Play\"", sScreen);
 		Assert.DoesNotContain("Please wait", sScreen);
-		Assert.True(Object.FindObjectOfType<BloomAndLensFlares>().enabled);
+		Assert.True(GameObject.FindGameObjectWithTag("MainCamera").GetComponent<BloomAndLensFlares>().enabled);
 	}
 }

@@ -27,7 +27,6 @@ namespace UnityEngine
 		public static Vector3 mousePosition;
 		public static bool GetMouseButton(int button) { return button == 0 && bButton; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && bButton && !bButtonPrev; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && !bButton && bButtonPrev; }
 		public static bool GetKey(KeyCode key) { return keys.Contains(key); }
 
 		public static int touchCount { get { return 0; } }

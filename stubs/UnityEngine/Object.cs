@@ -45,14 +45,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null, null); }
 
-		public static T FindObjectOfType<T>() where T : Object
-		{
-			foreach (GameObject go in Engine.LiveObjects())
-				foreach (Component c in go.components)
-					if (c is T) return (T)(object)c;
-			return null;
-		}
-
 		// what the object copies beyond its serialized fields when instantiated
 		internal virtual void CopyFrom(Object src, Dictionary<Object, Object> map) { }
 		internal virtual void OnDestroyed() { }
@@ -93,7 +85,6 @@ namespace UnityEngine
 			get { return sTag; }
 			set { if (!Tags.IsKnown(value)) throw new UnityException("Tag: " + value + " is not defined!"); sTag = value; }
 		}
-		public bool CompareTag(string t) { return sTag == t; }
 
 		// Unity 3.x: active belongs to this object alone; its children keep their own flag
 		public bool active
@@ -153,12 +144,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public T[] GetComponents<T>() where T : Component
-		{
-			List<T> l = new List<T>();
-			foreach (Component c in components) if (c is T && !c.bDestroyed) l.Add((T)c);
-			return l.ToArray();
-		}
 
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
@@ -189,13 +174,6 @@ namespace UnityEngine
 				if (go.bActive && go.sTag == _tag) return go;
 			return null;
 		}
-		public static GameObject[] FindGameObjectsWithTag(string _tag)
-		{
-			List<GameObject> l = new List<GameObject>();
-			foreach (GameObject go in Engine.LiveObjects())
-				if (go.bActive && go.sTag == _tag) l.Add(go);
-			return l.ToArray();
-		}
 
 		internal override void CopyFrom(Object src, Dictionary<Object, Object> map)
 		{
@@ -221,11 +199,9 @@ namespace UnityEngine
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string t) { return go.CompareTag(t); }
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
-		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
 		public Collider collider { get { return go.collider; } }
 		public Animation animation { get { return go.animation; } }
 		public AudioSource audio { get { return go.audio; } }
@@ -267,7 +243,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-		internal readonly List<KeyValuePair<string, float>> invokes = new List<KeyValuePair<string, float>>();
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
@@ -299,9 +274,5 @@ namespace UnityEngine
 			foreach (Coroutine co in coroutines) co.bDone = true;
 			coroutines.Clear();
 		}
-		public void Invoke(string methodName, float time) { invokes.Add(new KeyValuePair<string, float>(methodName, Time.time + time)); }
-		public void CancelInvoke() { invokes.Clear(); }
-		public void CancelInvoke(string methodName) { invokes.RemoveAll(p => p.Key == methodName); }
-		public bool IsInvoking(string methodName) { return invokes.Exists(p => p.Key == methodName); }
 	}
 }

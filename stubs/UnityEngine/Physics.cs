@@ -36,7 +36,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
-		public Vector3 relativeVelocity;
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 		public Transform transform { get { return collider.transform; } }
 		public GameObject gameObject { get { return collider.gameObject; } }
@@ -118,7 +117,6 @@ namespace UnityEngine
 	public class CharacterController : Collider
 	{
 		public float radius = 0.5f, height = 2f;
-		public bool isGrounded { get; private set; }
 		internal override Shape GetShape() { return CapsuleCollider.Capsule(transform, center, radius, height, 1); }
 
 		// moves, then is pushed out of the solid colliders it went into
@@ -134,7 +132,6 @@ namespace UnityEngine
 				transform.position += n * depth;
 				flags |= n.y > 0.7f ? CollisionFlags.Below : n.y < -0.7f ? CollisionFlags.Above : CollisionFlags.Sides;
 			}
-			isGrounded = (flags & CollisionFlags.Below) != 0;
 			return flags;
 		}
 		internal override void CopyFrom(Object src, Dictionary<Object, Object> map)
@@ -397,15 +394,14 @@ namespace UnityEngine
 					}
 					bool bDynA = ra != null && !ra.isKinematic, bDynB = rb != null && !rb.isKinematic;
 					if (!bDynA && !bDynB) continue;
-					Vector3 relVel = (ra != null ? ra.velocity : Vector3.zero) - (rb != null ? rb.velocity : Vector3.zero);
 					Resolve(ra, bDynA, rb, bDynB, n, depth);
 					if (bNew)
 					{
 						Vector3 point = a.transform.position - n * (depth * 0.5f);
 						events.Add(() =>
 						{
-							Send(a, "OnCollisionEnter", new Collision { collider = b, relativeVelocity = relVel, contacts = new[] { new ContactPoint { point = point, normal = n } } });
-							Send(b, "OnCollisionEnter", new Collision { collider = a, relativeVelocity = -relVel, contacts = new[] { new ContactPoint { point = point, normal = -n } } });
+							Send(a, "OnCollisionEnter", new Collision { collider = b, contacts = new[] { new ContactPoint { point = point, normal = n } } });
+							Send(b, "OnCollisionEnter", new Collision { collider = a, contacts = new[] { new ContactPoint { point = point, normal = -n } } });
 						});
 					}
 				}

@@ -41,7 +41,6 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue) { object o; return values.TryGetValue(key, out o) && o is string ? (string)o : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; Save(); }
 		public static void SetString(string key, string value) { values[key] = value.Replace("\t", " ").Replace("\n", " "); Save(); }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteKey(string key) { values.Remove(key); Save(); }
 	}
 }

@@ -23,7 +23,7 @@ namespace UnityEngine
 			get
 			{
 				foreach (GameObject go in Engine.LiveObjects())
-					if (go.bActive && go.CompareTag("MainCamera") && go.camera != null && go.camera.enabled) return go.camera;
+					if (go.bActive && go.tag == "MainCamera" && go.camera != null && go.camera.enabled) return go.camera;
 				return null;
 			}
 		}

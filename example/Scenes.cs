@@ -42,14 +42,6 @@ public static partial class Scenes
 		return scrptVariables;
 	}
 
-	// a bare level until the level's objects come
-	static void Level()
-	{
-		GameObject goCamera = new GameObject("Main Camera");
-		goCamera.tag = "MainCamera";
-		goCamera.AddComponent<Camera>();
-	}
-
 	static void Logo()
 	{
 		GameObject goCamera = new GameObject("Main Camera");

@@ -1,7 +1,6 @@
 // Example host's level scene (Level0 to Level4): the script variables with the pause and
 // mini-game HUDs, the particles, the bonus pool, the trophies, the camera with its follow script
-// and benchmark, the pre-load camera, the character spawner with the eight characters, the coins
-// and chests, and an Activator zone.
+// and benchmark, the pre-load camera and the character spawner with the eight characters.
 using UnityEngine;
 
 public static partial class Scenes

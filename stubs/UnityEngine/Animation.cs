@@ -50,8 +50,8 @@ namespace UnityEngine
 			if (curves.TryGetValue("localPosition.x", out c))
 				t.localPosition = new Vector3(c.Evaluate(fTime), curves["localPosition.y"].Evaluate(fTime), curves["localPosition.z"].Evaluate(fTime));
 			if (curves.TryGetValue("localRotation.x", out c))
-				t.localRotation = Quaternion.Lerp(Quaternion.identity, new Quaternion(c.Evaluate(fTime), curves["localRotation.y"].Evaluate(fTime),
-					curves["localRotation.z"].Evaluate(fTime), curves["localRotation.w"].Evaluate(fTime)), 1f);
+				t.localRotation = Quaternion.Normalize(new Quaternion(c.Evaluate(fTime), curves["localRotation.y"].Evaluate(fTime),
+					curves["localRotation.z"].Evaluate(fTime), curves["localRotation.w"].Evaluate(fTime)));
 		}
 	}
 

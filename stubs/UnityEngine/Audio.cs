@@ -23,7 +23,7 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip _clip) { }
 		public void PlayOneShot(AudioClip _clip, float volumeScale) { }
 		internal void OnAwake() { if (playOnAwake) Play(); }
-		internal void Advance(float dt)
+		internal void Advance()
 		{
 			if (!bPlaying || AudioListener.pause || clip == null) return;
 			time += Time.fUnscaledDelta * pitch;

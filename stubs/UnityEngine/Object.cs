@@ -1,6 +1,6 @@
 // Stand-in of the engine's object model: Object (destroyed objects compare equal to null),
 // GameObject with Unity 3.x activation (active belongs to one object), Component, Behaviour,
-// MonoBehaviour (coroutines, Invoke) and ScriptableObject, with Instantiate and Destroy.
+// MonoBehaviour (coroutines) and ScriptableObject, with Instantiate and Destroy.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -47,7 +47,6 @@ namespace UnityEngine
 
 		// what the object copies beyond its serialized fields when instantiated
 		internal virtual void CopyFrom(Object src, Dictionary<Object, Object> map) { }
-		internal virtual void OnDestroyed() { }
 	}
 
 	public class ScriptableObject : Object { }
@@ -58,18 +57,11 @@ namespace UnityEngine
 		internal bool bActive = true;
 		internal bool bTemplate;
 		internal bool bDontDestroy;
-		internal int iSceneGeneration;
 		string sTag = "Untagged";
 		public int layer;
 
 		public GameObject() : this("New Game Object") { }
-		public GameObject(string _name)
-		{
-			name = _name;
-			iSceneGeneration = Engine.iSceneGeneration;
-			components.Add(new Transform { go = this });
-			Engine.Register(this);
-		}
+		public GameObject(string _name) : this(_name, false) { }
 		internal GameObject(string _name, bool _bTemplate)
 		{
 			name = _name;
@@ -106,11 +98,8 @@ namespace UnityEngine
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public Component AddComponent(Type type)
 		{
-			Component c = (Component)Activator.CreateInstance(type, true);
-			c.go = this;
-			components.Add(c);
-			c.OnAdded();
-			if (bActive) Engine.OnActivated(this);
+			Component c = AddComponentNoAwake(type);
+			Engine.OnActivated(this);
 			return c;
 		}
 		internal Component AddComponentNoAwake(Type type)
@@ -118,7 +107,6 @@ namespace UnityEngine
 			Component c = (Component)Activator.CreateInstance(type, true);
 			c.go = this;
 			components.Add(c);
-			c.OnAdded();
 			return c;
 		}
 
@@ -212,7 +200,6 @@ namespace UnityEngine
 		public Camera camera { get { return go.camera; } }
 		public ParticleEmitter particleEmitter { get { return go.particleEmitter; } }
 		public Light light { get { return go.light; } }
-		internal virtual void OnAdded() { }
 		internal bool bAwoken, bStarted;
 	}
 
@@ -244,9 +231,10 @@ namespace UnityEngine
 	{
 		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-		public Coroutine StartCoroutine(IEnumerator routine)
+		public Coroutine StartCoroutine(IEnumerator routine) { return Begin(routine, null); }
+		Coroutine Begin(IEnumerator routine, string sName)
 		{
-			Coroutine co = new Coroutine { owner = this };
+			Coroutine co = new Coroutine { owner = this, sName = sName };
 			co.stack.Push(routine);
 			coroutines.Add(co);
 			Engine.Step(co);
@@ -257,12 +245,7 @@ namespace UnityEngine
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			IEnumerator e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value });
-			Coroutine co = new Coroutine { owner = this, sName = methodName };
-			co.stack.Push(e);
-			coroutines.Add(co);
-			Engine.Step(co);
-			return co;
+			return Begin((IEnumerator)m.Invoke(this, m.GetParameters().Length == 0 ? null : new object[] { value }), methodName);
 		}
 		public void StopCoroutine(string methodName)
 		{

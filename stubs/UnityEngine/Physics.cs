@@ -371,8 +371,10 @@ namespace UnityEngine
 		internal static void Step(float dt)
 		{
 			List<Collider> cols = Colliders();
-			foreach (Collider c in cols)
-				if (c.GetComponent<Rigidbody>() == c.attachedRigidbody && c.attachedRigidbody != null && c.transform == c.attachedRigidbody.transform) c.attachedRigidbody.Integrate(dt);
+			// each body once, however many colliders it holds
+			HashSet<Rigidbody> bodies = new HashSet<Rigidbody>();
+			foreach (Collider c in cols) if (c.attachedRigidbody != null) bodies.Add(c.attachedRigidbody);
+			foreach (Rigidbody r in bodies) r.Integrate(dt);
 			HashSet<KeyValuePair<Collider, Collider>> now = new HashSet<KeyValuePair<Collider, Collider>>();
 			List<Action> events = new List<Action>();
 			for (int i = 0; i < cols.Count; i++)
@@ -412,7 +414,7 @@ namespace UnityEngine
 					events.Add(() => { if (a) Send(a, "OnTriggerExit", b); if (b) Send(b, "OnTriggerExit", a); });
 				}
 			contacts = now;
-			foreach (Collider c in cols) if (c.attachedRigidbody != null && c.transform == c.attachedRigidbody.transform) c.attachedRigidbody.CheckSleep();
+			foreach (Rigidbody r in bodies) r.CheckSleep();
 			foreach (Action e in events) e();
 		}
 

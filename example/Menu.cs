@@ -39,9 +39,7 @@ public static partial class Scenes
 	// the camera and its benchmark, which raises the quality on a first launch
 	static GameObject BenchmarkCamera(LANROREX_Variables _scrptVariables)
 	{
-		GameObject goCamera = new GameObject("Main Camera");
-		goCamera.tag = "MainCamera";
-		goCamera.AddComponent<Camera>();
+		GameObject goCamera = MainCamera();
 		goCamera.AddComponent<BloomAndLensFlares>().enabled = false;
 		LANROREX_Benchmark scrptBenchmark = goCamera.AddComponent<LANROREX_Benchmark>();
 		scrptBenchmark.scrptVariables = _scrptVariables;

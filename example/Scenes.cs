@@ -32,6 +32,14 @@ public static partial class Scenes
 		return go.transform;
 	}
 
+	static GameObject MainCamera()
+	{
+		GameObject go = new GameObject("Main Camera");
+		go.tag = "MainCamera";
+		go.AddComponent<Camera>();
+		return go;
+	}
+
 	// the HUD and the script variables it reads
 	static LANROREX_Variables Hud(GameObject _go)
 	{
@@ -44,9 +52,7 @@ public static partial class Scenes
 
 	static void Logo()
 	{
-		GameObject goCamera = new GameObject("Main Camera");
-		goCamera.tag = "MainCamera";
-		goCamera.AddComponent<Camera>();
+		MainCamera();
 		GameObject go = new GameObject("Logo");
 		LANROREX_Variables scrptVariables = Hud(go);
 		LANROREX_LogoScene scrptLogo = go.AddComponent<LANROREX_LogoScene>();
@@ -58,9 +64,7 @@ public static partial class Scenes
 
 	static void LevelLoader()
 	{
-		GameObject goCamera = new GameObject("Main Camera");
-		goCamera.tag = "MainCamera";
-		goCamera.AddComponent<Camera>();
+		GameObject goCamera = MainCamera();
 		goCamera.AddComponent<LANROREX_LevelLoader>();
 		GameObject goText = new GameObject("LoadingText");
 		GUIText txt = goText.AddComponent<GUIText>();

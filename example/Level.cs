@@ -1,6 +1,7 @@
 // Example host's level scene (Level0 to Level4): the script variables with the pause and
 // mini-game HUDs, the particles, the bonus pool, the trophies, the camera with its follow script
-// and benchmark, the pre-load camera and the character spawner with the eight characters.
+// and benchmark, the pre-load camera, the character spawner with the eight characters, the coins
+// and chests, and an Activator zone.
 using UnityEngine;
 
 public static partial class Scenes
@@ -19,7 +20,7 @@ public static partial class Scenes
 		cc.radius = 0.5f; cc.height = 1f;
 		Animation anim = go.AddComponent<Animation>();
 		foreach (string s in new[] { "idle", "run", "run2", "boost", "idlespecial" })
-			anim.AddClip(AnimClip(s, 1f, s == "idlespecial" ? WrapMode.Once : WrapMode.Loop), s);
+			anim.AddClip(AnimClip(s, s == "boost" ? 3f : 1f, s == "idlespecial" || s == "boost" ? WrapMode.Once : WrapMode.Loop), s);
 		go.AddComponent<AudioSource>().playOnAwake = false;
 		GameObject goBoost = new GameObject("Boost");
 		goBoost.transform.parent = go.transform;
@@ -28,9 +29,26 @@ public static partial class Scenes
 		scrptPlayer.trsfParticleBoost = goBoost.transform;
 		scrptPlayer.trsfBody = go.transform;
 		scrptPlayer.auWoosh = new[] { Clip("woosh", 0.5f) };
-		scrptPlayer.fMaxRotateHorizontal = 90f;
-		scrptPlayer.fMaxRotateVertical = 45f;
+		scrptPlayer.fMaxRotateHorizontal = 1.5f;
+		scrptPlayer.fMaxRotateVertical = 1f;
 		scrptPlayer.fMaxSpeed = 5f;
+		return go;
+	}
+
+	// a coin or a chest to tap, on layer Coffre; the chest opens, pays and closes
+	static GameObject Coffre(string _sName, bool _bPiece, Transform _trsfParticle)
+	{
+		GameObject go = Engine.NewTemplate(_sName);
+		go.layer = LayerMask.NameToLayer("Coffre");
+		if (_bPiece) go.AddComponent<SphereCollider>().radius = 0.5f;
+		else go.AddComponent<BoxCollider>();
+		Animation anim = go.AddComponent<Animation>();
+		anim.AddClip(AnimClip("open", 0.5f, WrapMode.Once), "open");
+		anim.AddClip(AnimClip("pieces", 1f, WrapMode.Loop), "pieces");
+		AiCoffre scrptCoffre = go.AddComponent<AiCoffre>();
+		scrptCoffre.bPiece = _bPiece;
+		scrptCoffre.goParticleToInstantiate = _trsfParticle.gameObject;
+		scrptCoffre.enabled = false;
 		return go;
 	}
 
@@ -81,5 +99,31 @@ public static partial class Scenes
 		for (int i = 0; i < 8; i++) scrptSpawner.goCharactersToInstantiate[i] = Character(i);
 		scrptSpawner.trsfSpawnPosition = new GameObject("SpawnPosition").transform;
 		scrptVariables.scrptCharacterSpawner = scrptSpawner;
+
+		// spawn points on the sea bed below the start, each a coin or (one in four) a chest
+		LANROREX_Coffres scrptCoffres = new GameObject("Coffres").AddComponent<LANROREX_Coffres>();
+		scrptCoffres.scrptVariable = scrptVariables;
+		Transform trsfMoney = Particle("Money");
+		trsfMoney.gameObject.AddComponent<AiDestructor>().fTimeBeforeDestroy = 1f;
+		scrptCoffres.goPiece = Coffre("Coin", true, trsfMoney);
+		scrptCoffres.goCoffre = Coffre("Chest", false, trsfMoney);
+		for (int i = 0; i < 8; i++)
+		{
+			Transform trsfPoint = new GameObject("SpawnPoint" + i).transform;
+			trsfPoint.parent = scrptCoffres.transform;
+			trsfPoint.position = new Vector3(-2f + (i % 4) * 4f / 3f, -3f, 1f + 2f * (i / 4));
+		}
+
+		// the fish ahead show only while the creature is in their zone
+		GameObject goActivator = new GameObject("Activator");
+		goActivator.transform.position = new Vector3(0, 0, 30);
+		BoxCollider box = goActivator.AddComponent<BoxCollider>();
+		box.isTrigger = true;
+		box.size = new Vector3(8, 8, 6);
+		goActivator.AddComponent<Activator>();
+		GameObject goFish = new GameObject("Fish");
+		goFish.transform.parent = goActivator.transform;
+		goFish.transform.localPosition = new Vector3(-5, 1, 0);
+		goFish.AddComponent<Fish>();
 	}
 }

@@ -1,6 +1,6 @@
 // Example host: runs the game's frames on the engine stand-in, driven by an input script, one
 // command a line: "wait S", "click X Y", "press X Y", "move X Y", "release X Y", "tap NAME",
-// "hold KEY S", "show", "prefs". Screen points are pixels of the 1024x768 screen, origin at
+// "hold KEY S", "show", "prefs", "where NAME". Screen points are pixels of the 1024x768 screen, origin at
 // the lower left. It prints each scene load, OpenURL, Quit and the engine's log lines.
 using System;
 using System.Collections.Generic;
@@ -40,8 +40,7 @@ public class Runner
 	// clicks where the main camera sees the named object
 	public bool Tap(string _sName)
 	{
-		GameObject go = null;
-		foreach (GameObject o in Engine.AllObjects()) if (o.active && o.name.Replace("(Clone)", "") == _sName) { go = o; break; }
+		GameObject go = Find(_sName);
 		if (go == null || Camera.main == null) { Print("[runner] nothing named " + _sName + " to tap"); return false; }
 		Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
 		Click(p.x, p.y);
@@ -78,6 +77,22 @@ public class Runner
 		return sb.ToString().TrimEnd('\n');
 	}
 
+	// the first active object of that name, a copy's "(Clone)" left aside
+	public GameObject Find(string _sName)
+	{
+		foreach (GameObject go in Engine.AllObjects()) if (go.active && go.name.Replace("(Clone)", "") == _sName) return go;
+		return null;
+	}
+
+	// the named object's position and heading, to see it move and turn
+	public string Where(string _sName)
+	{
+		GameObject go = Find(_sName);
+		if (go != null)
+			return string.Format(CultureInfo.InvariantCulture, "  {0} at {1:F1},{2:F1},{3:F1} heading {4:F0}", _sName, go.transform.position.x, go.transform.position.y, go.transform.position.z, Math.Atan2(go.transform.forward.x, go.transform.forward.z) * 180 / Math.PI);
+		return "[runner] nothing named " + _sName;
+	}
+
 	public string Prefs()
 	{
 		StringBuilder sb = new StringBuilder("--- prefs ---\n");
@@ -104,6 +119,7 @@ public class Runner
 				case "hold": Hold((KeyCode)Enum.Parse(typeof(KeyCode), t[1]), F(t[2])); break;
 				case "show": Print(Show()); break;
 				case "prefs": Print(Prefs()); break;
+				case "where": Print(Where(t[1])); break;
 				default: Print("[runner] unknown command " + t[0]); break;
 			}
 		}

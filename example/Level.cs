@@ -60,7 +60,6 @@ public static partial class Scenes
 		scrptVariables.scrptPause.scrptVariable = scrptVariables;
 		scrptVariables.scrptHuMiniGame = goVariables.AddComponent<HUD_MiniGame>();
 		scrptVariables.scrptHuMiniGame.scrptVariables = scrptVariables;
-		scrptVariables.scrptMiniGames = new LANROREX_Game[0];
 		LANROREX_Particles scrptParticles = goVariables.AddComponent<LANROREX_Particles>();
 		scrptParticles.trsfParticleHitBig = Particle("HitBig");
 		scrptParticles.trsfParticleHit = Particle("Hit");
@@ -100,9 +99,12 @@ public static partial class Scenes
 		scrptSpawner.trsfSpawnPosition = new GameObject("SpawnPosition").transform;
 		scrptVariables.scrptCharacterSpawner = scrptSpawner;
 
+		scrptVariables.scrptMiniGames = new LANROREX_Game[] { Game123Soleil(scrptVariables), GameCourseSimple(scrptVariables), GameCourseTube(scrptVariables), GameRollerCoaster(scrptVariables), GameTapeTaupe(scrptVariables), GameLancePierre(scrptVariables), GamePalais(scrptVariables) };
+
 		// spawn points on the sea bed below the start, each a coin or (one in four) a chest
 		LANROREX_Coffres scrptCoffres = new GameObject("Coffres").AddComponent<LANROREX_Coffres>();
 		scrptCoffres.scrptVariable = scrptVariables;
+		scrptVariables.scrptCoffre = scrptCoffres;
 		Transform trsfMoney = Particle("Money");
 		trsfMoney.gameObject.AddComponent<AiDestructor>().fTimeBeforeDestroy = 1f;
 		scrptCoffres.goPiece = Coffre("Coin", true, trsfMoney);

@@ -1,5 +1,6 @@
 // Example host's mini games: what every LANROREX_Game reads, the same for the seven. Each game
-// stands 40 units from the start, facing it, behind a trigger that the creature swims into; the
+// stands 40 units from the start (game i at (i + 0.5) sevenths of a turn from straight ahead,
+// clockwise), facing it, behind a trigger that the creature swims into; the
 // cameras look at it from the side of the start, and the shower holds the three cups. Each
 // game's own file adds its parts and values.
 using UnityEngine;
@@ -18,7 +19,7 @@ public static partial class Scenes
 
 	static T MiniGame<T>(LANROREX_Variables _scrptVariables, int _iIndice, int[] _tiTrophyValue) where T : LANROREX_Game
 	{
-		float fAngle = _iIndice * 2f * Mathf.PI / 7f;
+		float fAngle = (_iIndice + 0.5f) * 2f * Mathf.PI / 7f;
 		GameObject go = new GameObject(typeof(T).Name);
 		go.transform.position = new Vector3(40f * Mathf.Sin(fAngle), 0, 40f * (float)System.Math.Cos(fAngle));
 		go.transform.LookAt(Vector3.zero);

@@ -135,4 +135,32 @@ public class LevelTests
 		Assert.DoesNotContain("\"Go to this world?\"", runner.Show());
 		Assert.DoesNotContain("full version", runner.Show());
 	}
+
+	[Fact]
+	public void ThePauseListTravelsToMiniGamesZeroToFourButNotToTheOneAlreadyPlayed()
+	{
+		Runner runner = Level();
+		LANROREX_Variables scrptVariables = GameObject.FindGameObjectWithTag("ScriptVariables").GetComponent<LANROREX_Variables>();
+		runner.Click(145, 708);
+		runner.Click(512, 580);
+		runner.Click(340, 600);
+		runner.Click(642, 254);
+		Assert.Equal(1, scrptVariables.GetScprtCurMiniGame().iMiniGameIndice);
+		Assert.Contains("\"Continue\"", runner.Show());
+
+		runner.Click(145, 708);
+		runner.Click(512, 580);
+		runner.Click(340, 600);
+		Assert.Contains("\"You are already / playing this mini-game!\"", runner.Show());
+		Assert.DoesNotContain("\"Yes\"", runner.Show());
+		runner.Click(382, 254);
+		runner.Click(170, 380);
+		Assert.Contains("\"This mini-game is only / in the full version!\"", runner.Show());
+		Assert.DoesNotContain("\"Yes\"", runner.Show());
+		runner.Click(382, 254);
+		runner.Click(680, 600);
+		runner.Click(642, 254);
+		Assert.Equal(3, scrptVariables.GetScprtCurMiniGame().iMiniGameIndice);
+		Assert.Equal(1f, Time.timeScale);
+	}
 }

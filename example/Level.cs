@@ -74,7 +74,17 @@ public static partial class Scenes
 
 		GameObject goBonus = new GameObject("Bonus");
 		goBonus.tag = "LANROREX_Bonus";
-		goBonus.AddComponent<LANROREX_Bonus>().tgoBonus = new GameObject[0];
+		LANROREX_Bonus scrptBonus = goBonus.AddComponent<LANROREX_Bonus>();
+		scrptBonus.tgoBonus = new GameObject[4];
+		for (int i = 0; i < 4; i++)
+		{
+			// the generic bonuses, in the order of LANROREX_Statics.eBonus, tapped on layer BonusGeneric
+			GameObject go = Engine.NewTemplate(((LANROREX_Statics.eBonus)i).ToString());
+			go.layer = LayerMask.NameToLayer("BonusGeneric");
+			go.AddComponent<BoxCollider>();
+			go.AddComponent<AiBonus>().iBonusType = i;
+			scrptBonus.tgoBonus[i] = go;
+		}
 
 		GameObject goCamera = BenchmarkCamera(scrptVariables);
 		AiCamera scrptCamera = goCamera.AddComponent<AiCamera>();

@@ -91,6 +91,7 @@ public class LANROREX_Bonus : MonoBehaviour
 				
 				int iBonusInstantiated = _tiPossibility[iPossibity];
 				Transform trsfBonusTmp = Instantiate(tTrsfBonusInstantiated[iBonusInstantiated]) as	Transform;
+				trsfBonusTmp.gameObject.active = true;
 				AiBonus scrptBonusTmp = trsfBonusTmp.GetComponent<AiBonus>();
 				scrptBonusTmp.Setup(_callBack , iBonusInstantiated, this, trsfCamera, scprtVariables.scrptParticles, _scrptGame);
 				alCreatedBonus.Add(trsfBonusTmp); 

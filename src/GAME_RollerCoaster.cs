@@ -50,7 +50,6 @@ public class GAME_RollerCoaster : LANROREX_Game
 	{
 		base.SetupVariables();
 		
-		bLiteVersion 			= false;
 		
 		icurLives 				= iInitLives;
 		

@@ -4,7 +4,7 @@ using Xunit;
 public class GameRollerCoasterTests
 {
 	// level 0 with the creature swum into the roller coaster's trigger: the contact window
-	static Runner Contact(bool _bFull)
+	public static Runner Contact(bool _bFull)
 	{
 		Runner runner = LevelTests.Level();
 		if (_bFull) GameObject.FindGameObjectWithTag("SavedVariables").GetComponent<LANROREX_SavedVariables>().bLiteVersion = false;
@@ -16,7 +16,7 @@ public class GameRollerCoasterTests
 	}
 
 	// Continue, Play and the countdown: the ride has started; only its first target pops
-	static GAME_RollerCoaster Ride(Runner _runner)
+	public static GAME_RollerCoaster Ride(Runner _runner)
 	{
 		GAME_RollerCoaster scrptGame = _runner.Find("GAME_RollerCoaster").GetComponent<GAME_RollerCoaster>();
 		scrptGame.fTimerPopBonus = 1000f;

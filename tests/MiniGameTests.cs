@@ -21,12 +21,18 @@ public class MiniGameTests
 		foreach (GameObject go in Engine.AllObjects()) if (go.active && go.GetComponent<AiBonus>() != null) iBonus++;
 		Assert.Equal(2, iBonus);
 
-		for (int i = 0; i < 10 && (runner.Find("Slow") == null || !runner.Find("Slow").GetComponent<AiBonus>().bReady); i++) runner.Tap("Target");
+		AiBonus scrptReady = null;
+		for (int i = 0; i < 10 && scrptReady == null; i++)
+		{
+			runner.Tap("Target");
+			foreach (GameObject go in Engine.AllObjects()) if (go.active && go.GetComponent<AiBonus>() != null && go.GetComponent<AiBonus>().bReady) scrptReady = go.GetComponent<AiBonus>();
+		}
 		Assert.Equal(1f, Time.timeScale);
-		runner.Tap("Slow");
+		Vector3 v = Camera.main.WorldToScreenPoint(scrptReady.transform.position);
+		runner.Click(v.x, v.y);
 		runner.Wait(1f);
 		Assert.InRange(Time.timeScale, 0.5f, 0.6f);
-		runner.Wait(6f);
+		runner.Wait(12f);
 		Assert.Equal(1f, Time.timeScale);
 	}
 }

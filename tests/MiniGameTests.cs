@@ -35,4 +35,44 @@ public class MiniGameTests
 		runner.Wait(12f);
 		Assert.Equal(1f, Time.timeScale);
 	}
+
+	[Fact]
+	public void PauseStopsTheGameAndQuitMiniGameAsksThenShowsTheResults()
+	{
+		Runner runner = GameRollerCoasterTests.Contact(true);
+		GameRollerCoasterTests.Ride(runner);
+		Time.timeScale = 0.5f;
+		runner.Click(145, 708);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Contains("\"Quit mini-game\"", runner.Show());
+		runner.Click(740, 630);
+		Assert.InRange(Time.timeScale, 0.5f, 0.9f);
+
+		runner.Click(145, 708);
+		runner.Click(512, 580);
+		Assert.Contains("\"Stop this mini-game?\"", runner.Show());
+		runner.Click(382, 254);
+		Assert.Contains("\"Quit mini-game\"", runner.Show());
+		runner.Click(512, 580);
+		runner.Click(642, 254);
+		runner.Wait(7f);
+		Assert.Contains("\"Results\"", runner.Show());
+		Assert.Equal(0, PlayerPrefs.GetInt("0_structLevel_0_structMiniGame_3_iTrophy"));
+	}
+
+	[Fact]
+	public void TheLiteBuildStopsAMiniGameAfterTenSecondsAndShowsTheScoreSoFar()
+	{
+		Runner runner = GameRollerCoasterTests.Contact(false);
+		GameRollerCoasterTests.Ride(runner);
+		runner.Tap("Target");
+		runner.Wait(9.5f);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Contains("\"Want to keep playing? / Get the full version!\"", runner.Show());
+		runner.Click(642, 254);
+		Assert.DoesNotContain("[OpenURL]", runner.sbOut.ToString());
+		runner.Wait(7f);
+		Assert.Contains("\"Results\"", runner.Show());
+		Assert.Equal(10, PlayerPrefs.GetInt("0_structLevel_0_structMiniGame_3_iScore"));
+	}
 }

@@ -175,6 +175,7 @@ public class GAME_Palais : LANROREX_Game
 		scrptEnemyPalais.transform.gameObject.active = _b;
 		scrptPlayerPalais.transform.gameObject.active = _b;
 		scrptGoal.transform.gameObject.active = _b;
+		scrptPalais.transform.gameObject.active = _b;
 	}
 	
 	private IEnumerator DelayGameBegin()

@@ -4,9 +4,9 @@ using Xunit;
 public class GameRollerCoasterTests
 {
 	// level 0 with the creature swum into the roller coaster's trigger: the contact window
-	public static Runner Contact(bool _bFull)
+	public static Runner Contact(bool _bFull, params string[] _tsPrefs)
 	{
-		Runner runner = LevelTests.Level();
+		Runner runner = LevelTests.Level(_tsPrefs);
 		if (_bFull) GameObject.FindGameObjectWithTag("SavedVariables").GetComponent<LANROREX_SavedVariables>().bLiteVersion = false;
 		Transform trsfGame = runner.Find("GAME_RollerCoaster").transform, trsfPlayer = runner.Find("Ricky").transform;
 		trsfPlayer.position = trsfGame.position + trsfGame.forward * 4f;
@@ -27,7 +27,7 @@ public class GameRollerCoasterTests
 	}
 
 	// one click high on the left, through targets that stand on its ray at those distances
-	static void Shoot(Runner _runner, GAME_RollerCoaster _scrptGame, params float[] _tfDistances)
+	public static void Shoot(Runner _runner, GAME_RollerCoaster _scrptGame, params float[] _tfDistances)
 	{
 		Ray ray = Camera.main.ScreenPointToRay(new Vector3(200, 600, 0));
 		foreach (float f in _tfDistances)

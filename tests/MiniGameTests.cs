@@ -75,4 +75,31 @@ public class MiniGameTests
 		Assert.Contains("\"Results\"", runner.Show());
 		Assert.Equal(10, PlayerPrefs.GetInt("0_structLevel_0_structMiniGame_3_iScore"));
 	}
+
+	[Fact]
+	public void InTheFullVersionATrophyInEachOfTheFirstFiveMiniGamesUnlocksTheNextLevel()
+	{
+		Runner runner = GameRollerCoasterTests.Contact(true, "0_structLevel_0_structMiniGame_0_iTrophy\tint\t1", "0_structLevel_0_structMiniGame_1_iTrophy\tint\t1", "0_structLevel_0_structMiniGame_2_iTrophy\tint\t1", "0_structLevel_0_structMiniGame_4_iTrophy\tint\t1");
+		GAME_RollerCoaster scrptGame = GameRollerCoasterTests.Ride(runner);
+		for (int i = 0; i < 5; i++) GameRollerCoasterTests.Shoot(runner, scrptGame, 2f);
+		runner.Click(145, 708);
+		runner.Click(512, 580);
+		runner.Click(642, 254);
+		runner.Wait(3f);
+		Assert.Contains("\"New world unlocked!\"", runner.Show());
+		Assert.Contains("[BtnLevelArea_1]", runner.Show());
+		runner.Wait(4f);
+		Assert.Equal(1, PlayerPrefs.GetInt("0_structLevel_bDebloqued_1"));
+
+		runner.Click(590, 120);
+		runner.Click(145, 708);
+		runner.Click(512, 450);
+		runner.Click(642, 254);
+		runner.Wait(2f);
+		runner.Click(800, 554);
+		runner.Click(730, 220);
+		runner.Click(600, 590);
+		runner.Wait(1.5f);
+		Assert.Equal("Level1", Application.loadedLevelName);
+	}
 }

@@ -4,36 +4,73 @@ using Xunit;
 // what every mini game shares, tried on the roller coaster: generic bonuses, pause, the lite cut
 public class MiniGameTests
 {
-	[Fact]
-	public void ACaughtBonusGoesToTheCameraAndItsTapSlowsTimeThatEasesBack()
+	static int Count(string _sName)
 	{
-		Runner runner = GameRollerCoasterTests.Contact(true);
-		GAME_RollerCoaster scrptGame = runner.Find("GAME_RollerCoaster").GetComponent<GAME_RollerCoaster>();
-		scrptGame.tiGenericBonusAvailable = new[] { (int)LANROREX_Statics.eBonus.Slow };
+		int i = 0;
+		foreach (GameObject go in Engine.AllObjects()) if (go.active && go.name.Replace("(Clone)", "") == _sName) i++;
+		return i;
+	}
+
+	// targets that carry no generic bonus
+	static int Plain()
+	{
+		int i = 0;
+		foreach (GameObject go in Engine.AllObjects()) if (go.active && go.GetComponent<AiBonusRollerCoaster>() != null && go.GetComponent<AiBonusRollerCoaster>().scrptBonus == null) i++;
+		return i;
+	}
+
+	// the roller coaster with one kind of bonus on its first two targets (at most two at once);
+	// targets are shot until a bonus is held at the camera, ready to be tapped
+	static AiBonus Caught(Runner _runner, LANROREX_Statics.eBonus _eBonus)
+	{
+		GAME_RollerCoaster scrptGame = _runner.Find("GAME_RollerCoaster").GetComponent<GAME_RollerCoaster>();
+		scrptGame.tiGenericBonusAvailable = new[] { (int)_eBonus };
 		scrptGame.fGenericBonusApparitionChance = 1f;
 		scrptGame.fTimerPopBonus = 0f;
-		runner.Click(834, 120);
-		runner.Click(834, 120);
-		runner.Wait(7.5f);
+		_runner.Click(834, 120);
+		_runner.Click(834, 120);
+		_runner.Wait(8.5f);
 		scrptGame.fTimerPopBonus = 1000f;
-		runner.Frames(1);
-		int iBonus = 0;
-		foreach (GameObject go in Engine.AllObjects()) if (go.active && go.GetComponent<AiBonus>() != null) iBonus++;
-		Assert.Equal(2, iBonus);
+		_runner.Frames(1);
+		Assert.Equal(2, Count(_eBonus.ToString()));
 
 		AiBonus scrptReady = null;
 		for (int i = 0; i < 10 && scrptReady == null; i++)
 		{
-			runner.Tap("Target");
+			_runner.Tap("Target");
 			foreach (GameObject go in Engine.AllObjects()) if (go.active && go.GetComponent<AiBonus>() != null && go.GetComponent<AiBonus>().bReady) scrptReady = go.GetComponent<AiBonus>();
 		}
+		return scrptReady;
+	}
+
+	static void Click(Runner _runner, Component _scrpt)
+	{
+		Vector3 v = Camera.main.WorldToScreenPoint(_scrpt.transform.position);
+		_runner.Click(v.x, v.y);
+	}
+
+	[Fact]
+	public void ACaughtBonusGoesToTheCameraAndItsTapSlowsTimeThatEasesBack()
+	{
+		Runner runner = GameRollerCoasterTests.Contact(true);
+		AiBonus scrptBonus = Caught(runner, LANROREX_Statics.eBonus.Slow);
 		Assert.Equal(1f, Time.timeScale);
-		Vector3 v = Camera.main.WorldToScreenPoint(scrptReady.transform.position);
-		runner.Click(v.x, v.y);
+		Click(runner, scrptBonus);
 		runner.Wait(1f);
 		Assert.InRange(Time.timeScale, 0.5f, 0.6f);
 		runner.Wait(12f);
 		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void AnExplodeBonusShootsEveryTargetButTheOtherBonusCarrier()
+	{
+		Runner runner = GameRollerCoasterTests.Contact(true);
+		AiBonus scrptBonus = Caught(runner, LANROREX_Statics.eBonus.Explode);
+		Assert.True(Plain() > 2);
+		Click(runner, scrptBonus);
+		Assert.Equal(0, Plain());
+		Assert.True(scrptBonus == null);
 	}
 
 	[Fact]

@@ -36,6 +36,8 @@ public static partial class Scenes
 	static LANROREX_Game Game123Soleil(LANROREX_Variables _scrptVariables)
 	{
 		GAME_123Soleil scrptGame = MiniGame<GAME_123Soleil>(_scrptVariables, 0, new[] { 30, 50, 70 });
+		// the generic bonuses this game handles
+		scrptGame.tiGenericBonusAvailable = new[] { (int)LANROREX_Statics.eBonus.Choke };
 		Transform trsf = scrptGame.transform;
 		scrptGame.bCharacterActiveDuringGame = true;
 		// the fast start sets the combo count to one

@@ -10,6 +10,8 @@ public static partial class Scenes
 	static LANROREX_Game GameCourseTube(LANROREX_Variables _scrptVariables)
 	{
 		GAME_CourseTube scrptGame = MiniGame<GAME_CourseTube>(_scrptVariables, 2, new[] { 200, 500, 1000 });
+		// the generic bonuses this game handles
+		scrptGame.tiGenericBonusAvailable = new[] { (int)LANROREX_Statics.eBonus.Slow, (int)LANROREX_Statics.eBonus.Explode };
 		scrptGame.iScoreLifeGiving = 300;
 		scrptGame.fInitSpeed = 0.5f;
 		scrptGame.fAddSpeedBonus = 1.1f;

@@ -35,6 +35,8 @@ public static partial class Scenes
 	static LANROREX_Game GamePalais(LANROREX_Variables _scrptVariables)
 	{
 		GAME_Palais scrptGame = MiniGame<GAME_Palais>(_scrptVariables, 6, new[] { 3, 15, 40 });
+		// the generic bonuses this game handles
+		scrptGame.tiGenericBonusAvailable = new[] { (int)LANROREX_Statics.eBonus.Slow, (int)LANROREX_Statics.eBonus.Invincible, (int)LANROREX_Statics.eBonus.Explode };
 		Transform trsf = scrptGame.transform;
 		scrptGame.iScoreLifeGiving = 10;
 		scrptGame.bCharacterActiveDuringGame = true;

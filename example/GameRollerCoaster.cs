@@ -41,6 +41,8 @@ public static partial class Scenes
 	static LANROREX_Game GameRollerCoaster(LANROREX_Variables _scrptVariables)
 	{
 		GAME_RollerCoaster scrptGame = MiniGame<GAME_RollerCoaster>(_scrptVariables, 3, new[] { 50, 100, 150 });
+		// the generic bonuses this game handles
+		scrptGame.tiGenericBonusAvailable = new[] { (int)LANROREX_Statics.eBonus.Slow, (int)LANROREX_Statics.eBonus.Explode };
 		Transform trsf = scrptGame.transform;
 
 		GameObject goSpline = Engine.NewTemplate("SplineCoaster");

@@ -8,6 +8,8 @@ public static partial class Scenes
 	static LANROREX_Game GameTapeTaupe(LANROREX_Variables _scrptVariables)
 	{
 		GAME_TapeTaupe scrptGame = MiniGame<GAME_TapeTaupe>(_scrptVariables, 4, new[] { 50, 100, 150 });
+		// the generic bonuses this game handles
+		scrptGame.tiGenericBonusAvailable = new[] { (int)LANROREX_Statics.eBonus.Slow, (int)LANROREX_Statics.eBonus.Explode };
 		Transform trsf = scrptGame.transform;
 		scrptGame.trsfCharacter.animation.AddClip(AnimClip("idle3", 1f, WrapMode.Once), "idle3");
 		scrptGame.trsfMargarethInGamePos = Point(trsf, "HostInGame", new Vector3(-2.5f, 0, 0), new Vector3(0, 0, 5));

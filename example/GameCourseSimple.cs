@@ -63,6 +63,8 @@ public static partial class Scenes
 	static LANROREX_Game GameCourseSimple(LANROREX_Variables _scrptVariables)
 	{
 		GAME_CourseSimple scrptGame = MiniGame<GAME_CourseSimple>(_scrptVariables, 1, new[] { 50, 100, 150 });
+		// the generic bonuses this game handles
+		scrptGame.tiGenericBonusAvailable = new[] { (int)LANROREX_Statics.eBonus.Slow, (int)LANROREX_Statics.eBonus.Explode };
 		_scrptVariables.goSplineToInstantiateCourseSimple = CourseSimpleSpline(scrptGame.transform);
 		scrptGame.goBonusToInstantiate = CourseSimpleItem("Bonus", false);
 		scrptGame.goMalusToInstantiate = CourseSimpleItem("Malus", true);

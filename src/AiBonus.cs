@@ -25,8 +25,6 @@ public class AiBonus : MonoBehaviour
 	
 	void Start() 
 	{
-		bReady = false;
-		
 		trsfCurTransform = transform;
 
 		// set start state

@@ -103,4 +103,33 @@ public class Game123SoleilTests
 		runner.Hold(KeyCode.Space, 1f);
 		Assert.True((trsfPlayer.position - v).magnitude > 1f);
 	}
+
+	[Fact]
+	public void AFastStartMayBringAChokeBonusWhoseTapSendsTheConcurrentsBack()
+	{
+		Runner runner = Game(true);
+		runner.Find("GAME_123Soleil").GetComponent<GAME_123Soleil>().fGenericBonusApparitionChance = 1f;
+		// a tap as each green light comes, until one is the first start
+		AiBonus scrptBonus = null;
+		for (int i = 0; i < 900 && scrptBonus == null; i++)
+		{
+			bool bGreen = runner.Find("FeuVert") != null;
+			runner.Frames(1);
+			if (!bGreen && runner.Find("FeuVert") != null) runner.Click(512, 300);
+			foreach (GameObject go in Engine.AllObjects()) if (go.active && go.GetComponent<AiBonus>() != null) scrptBonus = go.GetComponent<AiBonus>();
+		}
+		Assert.Equal((int)LANROREX_Statics.eBonus.Choke, scrptBonus.iBonusType);
+		Assert.True(scrptBonus.bReady);
+		runner.Wait(1f);
+		System.Collections.Generic.List<Ai123Soleil> lstConcurrents = new System.Collections.Generic.List<Ai123Soleil>();
+		foreach (GameObject go in Engine.AllObjects()) if (go.active && go.GetComponent<Ai123Soleil>() != null && go.name != "Ricky(Clone)") lstConcurrents.Add(go.GetComponent<Ai123Soleil>());
+		Assert.Equal(2, lstConcurrents.Count);
+		float fBefore = lstConcurrents[0].GetDistance() + lstConcurrents[1].GetDistance();
+		Assert.True(fBefore > 0f);
+		Vector3 v = Camera.main.WorldToScreenPoint(scrptBonus.transform.position);
+		runner.Click(v.x, v.y);
+		runner.Wait(1f);
+		Assert.True(scrptBonus == null);
+		Assert.True(lstConcurrents[0].GetDistance() + lstConcurrents[1].GetDistance() < fBefore);
+	}
 }

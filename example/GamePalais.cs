@@ -73,7 +73,7 @@ public static partial class Scenes
 		scrptGame.trsfObjsToActivate = new[] { trsfTable, tGoals[1].transform };
 
 		Rigidbody bodyPlayer = PalaisBody(trsf, "PaddlePlayer", new Vector3(0, 0, 2f), 0.2f);
-		bodyPlayer.isKinematic = true;
+		bodyPlayer.mass = 10f;
 		bodyPlayer.gameObject.tag = "Player";
 		scrptGame.scrptPlayerPalais = bodyPlayer.gameObject.AddComponent<AiPlayerPalais>();
 		scrptGame.scrptPlayerPalais.trsfParticleBoost = Point(bodyPlayer.transform, "Boost", Vector3.zero, Vector3.forward);
@@ -90,7 +90,7 @@ public static partial class Scenes
 		scrptGame.trsfPoint2 = Point(trsf, "EnemyLine2", new Vector3(0.9f, 0, -2f), new Vector3(0.9f, 0, -1f));
 
 		AiBonusPalaisSpawner scrptSpawner = Point(trsf, "BonusSpawner", Vector3.zero, Vector3.forward).gameObject.AddComponent<AiBonusPalaisSpawner>();
-		scrptSpawner.trsfChild = new[] { Point(scrptSpawner.transform, "BonusPoint1", new Vector3(-0.6f, 0.3f, -0.8f), new Vector3(-0.6f, 0.3f, 0)), Point(scrptSpawner.transform, "BonusPoint2", new Vector3(0.6f, 0.3f, -0.8f), new Vector3(0.6f, 0.3f, 0)) };
+		scrptSpawner.trsfChild = new[] { Point(scrptSpawner.transform, "BonusPoint1", new Vector3(-0.6f, 0, 0.8f), new Vector3(-0.6f, 0, 1.8f)), Point(scrptSpawner.transform, "BonusPoint2", new Vector3(0.6f, 0, 0.8f), new Vector3(0.6f, 0, 1.8f)) };
 		scrptGame.scrptBonusPalaisSpawner = scrptSpawner;
 		return scrptGame;
 	}

@@ -150,4 +150,28 @@ public class GamePalaisTests
 		Assert.Contains("\"1\" at 762,280", runner.Show());
 		Assert.Equal(1, PlayerPrefs.GetInt("0_structLevel_0_structMiniGame_6_iScore"));
 	}
+
+	[Fact]
+	public void AnInvincibleBonusTakenByThePaddleBlocksThePlayersGoal()
+	{
+		Runner runner = Contact(true);
+		GAME_Palais scrptGame = runner.Find("GAME_Palais").GetComponent<GAME_Palais>();
+		scrptGame.tiGenericBonusAvailable = new[] { (int)LANROREX_Statics.eBonus.Invincible };
+		scrptGame.fGenericBonusApparitionChance = 1f;
+		runner.Click(834, 120);
+		runner.Click(834, 120);
+		AiBonus scrptBonus = null;
+		for (int i = 0; i < 600 && scrptBonus == null; i++)
+		{
+			runner.Frames(1);
+			foreach (GameObject go in Engine.AllObjects()) if (go.active && go.GetComponent<AiBonus>() != null) scrptBonus = go.GetComponent<AiBonus>();
+		}
+		Vector3 v = runner.Find("GAME_Palais").transform.InverseTransformPoint(scrptBonus.transform.position);
+		Drag(runner, v.x, 2f, v.x, v.z + 0.3f, v.x, v.z - 0.3f);
+		runner.Wait(0.5f);
+		Assert.True(scrptBonus == null);
+		string sLives = runner.Show().Contains("\"Lives: 3\"") ? "3" : "2";
+		Goal(runner, "GoalPlayer");
+		Assert.Contains("\"Lives: " + sLives + "\"", runner.Show());
+	}
 }

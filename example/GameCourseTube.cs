@@ -21,7 +21,7 @@ public static partial class Scenes
 
 		scrptGame.trsfTube = Point(scrptGame.transform, "Tube", new Vector3(0, 0, -45), new Vector3(0, 0, -44));
 		scrptGame.trsfTube.gameObject.active = false;
-		_scrptVariables.goSplineToInstantiateTube = TubeSpline(scrptGame.trsfTube, 20f, 20f);
+		_scrptVariables.goSplineToInstantiateTube = RingSpline("SplineTube", scrptGame.transform, new Vector3(0, 0, -45), 20f, 0f, 20f, 36);
 
 		GameObject goTrail = Engine.NewTemplate("Trail");
 		goTrail.AddComponent<AiFollow>();
@@ -44,38 +44,6 @@ public static partial class Scenes
 		foreach (GameObject go in _scrptVariables.scrptCharacterSpawner.goCharactersToInstantiate)
 			go.animation.AddClip(AnimClip("slidetube", 1f, WrapMode.Loop), "slidetube");
 		return scrptGame;
-	}
-
-	// the path round the ring about _trsfCenter's up axis, one turn in _fLength seconds
-	static GameObject TubeSpline(Transform _trsfCenter, float _fRadius, float _fLength)
-	{
-		const int iKeys = 36;
-		Keyframe[][] tKeys = new Keyframe[7][];
-		for (int k = 0; k < 7; k++) tKeys[k] = new Keyframe[iKeys + 1];
-		Quaternion qPrev = Quaternion.identity;
-		for (int i = 0; i <= iKeys; i++)
-		{
-			float fAngle = i * 2f * Mathf.PI / iKeys, fTime = i * _fLength / iKeys;
-			Vector3 v = _trsfCenter.TransformPoint(new Vector3(Mathf.Sin(fAngle), 0, (float)System.Math.Cos(fAngle)) * _fRadius);
-			Quaternion q = Quaternion.LookRotation(_trsfCenter.up, _trsfCenter.TransformDirection(new Vector3((float)System.Math.Cos(fAngle), 0, -Mathf.Sin(fAngle))));
-			// the same half of the sphere as the key before, so that keys blend the short way
-			if (i > 0 && Quaternion.Dot(q, qPrev) < 0) q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-			qPrev = q;
-			float[] tf = { v.x, v.y, v.z, q.x, q.y, q.z, q.w };
-			for (int k = 0; k < 7; k++) tKeys[k][i] = new Keyframe(fTime, tf[k]);
-		}
-		AnimationClip clip = AnimClip("idle", _fLength, WrapMode.Loop);
-		string[] tsCurves = { "localPosition.x", "localPosition.y", "localPosition.z", "localRotation.x", "localRotation.y", "localRotation.z", "localRotation.w" };
-		for (int k = 0; k < 7; k++) clip.SetCurve("", typeof(Transform), tsCurves[k], new AnimationCurve(tKeys[k]));
-
-		GameObject go = Engine.NewTemplate("SplineTube");
-		go.transform.position = new Vector3(tKeys[0][0].value, tKeys[1][0].value, tKeys[2][0].value);
-		go.transform.rotation = new Quaternion(tKeys[3][0].value, tKeys[4][0].value, tKeys[5][0].value, tKeys[6][0].value);
-		// it runs only when the game plays it
-		Animation anim = go.AddComponent<Animation>();
-		anim.playAutomatically = false;
-		anim.AddClip(clip, "idle");
-		return go;
 	}
 
 	static Transform TubeBonus(string _sName, bool _bPoutre, bool _bHole)

@@ -17,6 +17,48 @@ public static partial class Scenes
 		return trsf;
 	}
 
+	// a point of a ring of the game's frame at a part of the turn; _fHill lifts it twice a turn
+	static Vector3 RingPoint(Vector3 _vCenter, float _fRadius, float _fHill, float _fTurn)
+	{
+		float fAngle = _fTurn * 2f * Mathf.PI;
+		return _vCenter + new Vector3(_fRadius * Mathf.Sin(fAngle), _fHill * Mathf.Sin(2f * fAngle), _fRadius * (float)System.Math.Cos(fAngle));
+	}
+
+	// the spline template of a ride: its idle clip carries it once round the ring in _fLength
+	// seconds through _iKeys keys of position and rotation, its up along the way and its forward
+	// to the sky (so its right is the way's left); it stands on the ring's start and runs when
+	// the game plays it
+	static GameObject RingSpline(string _sName, Transform _trsfGame, Vector3 _vCenter, float _fRadius, float _fHill, float _fLength, int _iKeys)
+	{
+		string[] tsProps = { "localPosition.x", "localPosition.y", "localPosition.z", "localRotation.x", "localRotation.y", "localRotation.z", "localRotation.w" };
+		Keyframe[][] tKeys = new Keyframe[7][];
+		for (int p = 0; p < 7; p++) tKeys[p] = new Keyframe[_iKeys + 1];
+		Quaternion qPrev = Quaternion.identity;
+		for (int i = 0; i <= _iKeys; i++)
+		{
+			float fTurn = (float)i / _iKeys;
+			Vector3 vPos = _trsfGame.TransformPoint(RingPoint(_vCenter, _fRadius, _fHill, fTurn));
+			Vector3 vWay = (_trsfGame.TransformPoint(RingPoint(_vCenter, _fRadius, _fHill, fTurn + 0.001f)) - vPos).normalized;
+			Vector3 vSide = Vector3.Cross(vWay, Vector3.up).normalized;
+			Quaternion q = Quaternion.LookRotation(Vector3.Cross(vSide, vWay), vWay);
+			// keys on the same side of the sphere, so that the linear curves turn the short way
+			if (i > 0 && Quaternion.Dot(q, qPrev) < 0) q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
+			qPrev = q;
+			float[] tf = { vPos.x, vPos.y, vPos.z, q.x, q.y, q.z, q.w };
+			for (int p = 0; p < 7; p++) tKeys[p][i] = new Keyframe(fTurn * _fLength, tf[p]);
+		}
+		AnimationClip clip = AnimClip("idle", _fLength, WrapMode.Loop);
+		for (int p = 0; p < 7; p++) clip.SetCurve("", typeof(Transform), tsProps[p], new AnimationCurve(tKeys[p]));
+
+		GameObject go = Engine.NewTemplate(_sName);
+		go.transform.position = new Vector3(tKeys[0][0].value, tKeys[1][0].value, tKeys[2][0].value);
+		go.transform.rotation = new Quaternion(tKeys[3][0].value, tKeys[4][0].value, tKeys[5][0].value, tKeys[6][0].value);
+		Animation anim = go.AddComponent<Animation>();
+		anim.playAutomatically = false;
+		anim.AddClip(clip, "idle");
+		return go;
+	}
+
 	static T MiniGame<T>(LANROREX_Variables _scrptVariables, int _iIndice, int[] _tiTrophyValue) where T : LANROREX_Game
 	{
 		float fAngle = (_iIndice + 0.5f) * 2f * Mathf.PI / 7f;

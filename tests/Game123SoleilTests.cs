@@ -8,13 +8,7 @@ public class Game123SoleilTests
 	// level 0 with the creature swum into the game's trigger: the contact window shows
 	static Runner Contact(bool _bFull, params string[] tsPrefs)
 	{
-		Runner runner = LevelTests.Level(tsPrefs);
-		if (_bFull) GameObject.FindGameObjectWithTag("SavedVariables").GetComponent<LANROREX_SavedVariables>().bLiteVersion = false;
-		Transform trsfGame = runner.Find("GAME_123Soleil").transform;
-		Transform trsfPlayer = runner.Find("Ricky").transform;
-		trsfPlayer.position = trsfGame.TransformPoint(new Vector3(0, 0, 6));
-		trsfPlayer.LookAt(trsfGame.position);
-		runner.Hold(KeyCode.Space, 2f);
+		Runner runner = LevelTests.Contact("GAME_123Soleil", _bFull, tsPrefs);
 		Assert.Contains("\"Red Light, Green Light\"", runner.Show());
 		return runner;
 	}

@@ -13,16 +13,7 @@ public class GameCourseSimpleTests
 	static int Field(Runner _runner, string _sName) { return (int)typeof(LANROREX_Game).GetField(_sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Game(_runner)); }
 
 	// level 0 (the full version when asked), the creature swum into the game's trigger
-	static Runner Contact(bool _bFull)
-	{
-		Runner runner = LevelTests.Level();
-		GameObject.FindGameObjectWithTag("SavedVariables").GetComponent<LANROREX_SavedVariables>().bLiteVersion = !_bFull;
-		Transform trsfGame = runner.Find("GAME_CourseSimple").transform, trsfPlayer = runner.Find("Ricky").transform;
-		trsfPlayer.position = trsfGame.position + trsfGame.forward * 4f;
-		trsfPlayer.LookAt(trsfGame.position);
-		runner.Hold(KeyCode.Space, 1.5f);
-		return runner;
-	}
+	static Runner Contact(bool _bFull) { return LevelTests.Contact("GAME_CourseSimple", _bFull); }
 
 	// Continue, Play, and the countdown
 	static void Play(Runner _runner)

@@ -7,16 +7,7 @@ public class GameCourseTubeTests
 	const string sSlot = "0_structLevel_0_structMiniGame_2_";
 
 	// level 0 with the creature swum into the tube's trigger: the contact window is up
-	static Runner Contact(bool _bFullVersion)
-	{
-		Runner runner = LevelTests.Level();
-		if (_bFullVersion) GameObject.FindGameObjectWithTag("SavedVariables").GetComponent<LANROREX_SavedVariables>().bLiteVersion = false;
-		Transform trsfGame = runner.Find("GAME_CourseTube").transform, trsfPlayer = runner.Find("Ricky").transform;
-		trsfPlayer.position = trsfGame.position + trsfGame.forward * 5f;
-		trsfPlayer.LookAt(trsfGame.position);
-		runner.Hold(KeyCode.Space, 2f);
-		return runner;
-	}
+	static Runner Contact(bool _bFullVersion) { return LevelTests.Contact("GAME_CourseTube", _bFullVersion); }
 
 	// Continue, Play, and the countdown: the slide has just begun
 	static GAME_CourseTube Play(Runner _runner, float _fTimerPopBonus)

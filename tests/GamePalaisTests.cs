@@ -4,16 +4,7 @@ using Xunit;
 public class GamePalaisTests
 {
 	// level 0 with the creature swum into mini game 6's trigger, its contact window up
-	static Runner Contact(bool _bFullVersion)
-	{
-		Runner runner = LevelTests.Level();
-		if (_bFullVersion) GameObject.FindGameObjectWithTag("SavedVariables").GetComponent<LANROREX_SavedVariables>().bLiteVersion = false;
-		Transform trsfGame = runner.Find("GAME_Palais").transform, trsfPlayer = runner.Find("Ricky").transform;
-		trsfPlayer.position = trsfGame.TransformPoint(new Vector3(0, 0, 6));
-		trsfPlayer.LookAt(trsfGame.position);
-		runner.Hold(KeyCode.Space, 1.5f);
-		return runner;
-	}
+	static Runner Contact(bool _bFullVersion) { return LevelTests.Contact("GAME_Palais", _bFullVersion); }
 
 	// the game past the contact and tutorial windows and the countdown
 	static Runner Game(bool _bFullVersion)

@@ -4,16 +4,7 @@ using Xunit;
 public class GameRollerCoasterTests
 {
 	// level 0 with the creature swum into the roller coaster's trigger: the contact window
-	public static Runner Contact(bool _bFull, params string[] _tsPrefs)
-	{
-		Runner runner = LevelTests.Level(_tsPrefs);
-		if (_bFull) GameObject.FindGameObjectWithTag("SavedVariables").GetComponent<LANROREX_SavedVariables>().bLiteVersion = false;
-		Transform trsfGame = runner.Find("GAME_RollerCoaster").transform, trsfPlayer = runner.Find("Ricky").transform;
-		trsfPlayer.position = trsfGame.position + trsfGame.forward * 4f;
-		trsfPlayer.LookAt(trsfGame.position);
-		runner.Hold(KeyCode.Space, 1.5f);
-		return runner;
-	}
+	public static Runner Contact(bool _bFull, params string[] _tsPrefs) { return LevelTests.Contact("GAME_RollerCoaster", _bFull, _tsPrefs); }
 
 	// Continue, Play and the countdown: the ride has started; only its first target pops
 	public static GAME_RollerCoaster Ride(Runner _runner)

@@ -8,19 +8,7 @@ public class GameTapeTaupeTests
 	const string sScoreKey = "0_structLevel_0_structMiniGame_4_iScore";
 
 	// level 0 in the full version, the creature swum into the tape taupe's trigger
-	static Runner Contact()
-	{
-		Runner runner = LevelTests.Level();
-		GameObject.FindGameObjectWithTag("SavedVariables").GetComponent<LANROREX_SavedVariables>().bLiteVersion = false;
-		Transform trsfPlayer = runner.Find("Ricky").transform;
-		Vector3 vTrigger = runner.Find("GAME_TapeTaupe").transform.position;
-		trsfPlayer.position = vTrigger * 0.85f;
-		trsfPlayer.LookAt(vTrigger);
-		Input.SetKeys(new[] { KeyCode.Space });
-		for (int i = 0; i < 150 && !runner.Show().Contains("\"Continue\""); i++) runner.Frames(1);
-		Input.SetKeys(new KeyCode[0]);
-		return runner;
-	}
+	static Runner Contact() { return LevelTests.Contact("GAME_TapeTaupe", true); }
 
 	// Continue, Play, and the countdown to the first frame of play
 	static void Start(Runner _runner)

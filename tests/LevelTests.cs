@@ -18,6 +18,19 @@ public class LevelTests
 		return runner;
 	}
 
+	// level 0 with the creature swum into the named mini game's trigger from six units before it:
+	// its contact window; the full version's rules when asked (set here, in test code only)
+	public static Runner Contact(string _sGame, bool _bFull, params string[] _tsPrefs)
+	{
+		Runner runner = Level(_tsPrefs);
+		if (_bFull) GameObject.FindGameObjectWithTag("SavedVariables").GetComponent<LANROREX_SavedVariables>().bLiteVersion = false;
+		Transform trsfGame = runner.Find(_sGame).transform, trsfPlayer = runner.Find("Ricky").transform;
+		trsfPlayer.position = trsfGame.TransformPoint(new Vector3(0, 0, 6));
+		trsfPlayer.LookAt(trsfGame.position);
+		runner.Hold(KeyCode.Space, 2f);
+		return runner;
+	}
+
 	// distance swum in the second after holding the keys for four
 	static float Speed(Runner _runner, params KeyCode[] _tKeys)
 	{

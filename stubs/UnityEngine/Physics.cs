@@ -1,8 +1,9 @@
 // Stand-in of the engine's physics, plain: box, sphere and capsule colliders and the character
 // controller are shapes in world space, read from their transforms when asked. Raycasts return
 // the nearest hit on the masked layers; each fixed step moves rigidbodies (gravity, drag, forces),
-// pushes them out of solid colliders with their velocity reflected, and sends OnTriggerEnter,
-// OnTriggerStay, OnTriggerExit and OnCollisionEnter for overlaps that begin, go on and end.
+// pushes them out of solid colliders with their velocity reflected (two moving bodies trade
+// momentum), and sends OnTriggerEnter, OnTriggerStay, OnTriggerExit and OnCollisionEnter for
+// overlaps that begin, go on and end.
 using System;
 using System.Collections.Generic;
 
@@ -166,11 +167,12 @@ namespace UnityEngine
 			float dist = d.magnitude;
 			if (dist > explosionRadius) return;
 			Vector3 dir = dist < 1e-4f ? Vector3.up : d / dist;
-			AddForce(dir * explosionForce * (1f - dist / explosionRadius), ForceMode.Impulse);
+			AddForce(dir * explosionForce * (1f - dist / explosionRadius), ForceMode.Force);
 		}
 		public void MovePosition(Vector3 position) { transform.position = position; }
 		public void Sleep() { bSleeping = true; velocity = Vector3.zero; }
 		public bool IsSleeping() { return bSleeping; }
+		internal void WakeUp() { bSleeping = false; iSlowSteps = 0; }
 
 		internal void Integrate(float dt)
 		{
@@ -418,13 +420,26 @@ namespace UnityEngine
 			foreach (Action e in events) e();
 		}
 
-		// pushes the moving bodies apart and reflects their velocity along the normal; a slow
-		// approach comes to rest instead
+		// pushes the moving bodies apart; one that meets a still collider has its velocity
+		// reflected along the normal (a slow approach comes to rest instead)
 		static void Resolve(Rigidbody ra, bool bDynA, Rigidbody rb, bool bDynB, Vector3 n, float depth)
 		{
 			float share = bDynA && bDynB ? 0.5f : 1f;
-			if (bDynA) { ra.transform.position += n * depth * share; Reflect(ra, n); }
-			if (bDynB) { rb.transform.position -= n * depth * share; Reflect(rb, -n); }
+			if (bDynA) { ra.transform.position += n * depth * share; if (!bDynB) Reflect(ra, n); }
+			if (bDynB) { rb.transform.position -= n * depth * share; if (!bDynA) Reflect(rb, -n); }
+			if (bDynA && bDynB) Exchange(ra, rb, n);
+		}
+		// two moving bodies trade momentum along the normal by their masses, bouncing as a
+		// reflection does; a sleeping one wakes
+		static void Exchange(Rigidbody ra, Rigidbody rb, Vector3 n)
+		{
+			float vn = Vector3.Dot(ra.velocity - rb.velocity, n);
+			if (vn >= 0) return;
+			float j = -vn * (vn < -1f ? 2f : 1f) / (1f / ra.mass + 1f / rb.mass);
+			ra.velocity += n * (j / ra.mass);
+			rb.velocity -= n * (j / rb.mass);
+			ra.WakeUp();
+			rb.WakeUp();
 		}
 		static void Reflect(Rigidbody r, Vector3 n)
 		{

@@ -73,7 +73,6 @@ public static partial class Scenes
 		scrptGame.trsfObjsToActivate = new[] { trsfTable, tGoals[1].transform };
 
 		Rigidbody bodyPlayer = PalaisBody(trsf, "PaddlePlayer", new Vector3(0, 0, 2f), 0.2f);
-		bodyPlayer.mass = 10f;
 		bodyPlayer.gameObject.tag = "Player";
 		scrptGame.scrptPlayerPalais = bodyPlayer.gameObject.AddComponent<AiPlayerPalais>();
 		scrptGame.scrptPlayerPalais.trsfParticleBoost = Point(bodyPlayer.transform, "Boost", Vector3.zero, Vector3.forward);

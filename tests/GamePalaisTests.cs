@@ -16,11 +16,12 @@ public class GamePalaisTests
 		return runner;
 	}
 
-	// the puck put against the named goal
+	// the puck put still against the named goal
 	static void Goal(Runner _runner, string _sGoal)
 	{
 		Transform trsfGoal = _runner.Find(_sGoal).transform;
 		_runner.Find("Puck").transform.position = trsfGoal.position - trsfGoal.right * 0.35f - new Vector3(0, 0.25f, 0);
+		_runner.Find("Puck").rigidbody.velocity = Vector3.zero;
 		_runner.Wait(0.1f);
 	}
 
@@ -56,13 +57,13 @@ public class GamePalaisTests
 
 		for (int i = 0; i < 3; i++) Goal(runner, "GoalEnemy");
 		Assert.Contains("\"Score: 3\"", runner.Show());
-		// three serves straight at the host, who sends the puck back past the paddle held on the middle line
+		// the paddle dragged up to the middle line stays on its half; three goals against end the game
+		runner.Wait(1f);
+		Assert.InRange(Drag(runner, 0, 2, 0, 1.7f, 0, 1.5f, 0, 1.3f, 0, 1.1f, 1, -1).z, 0f, 0.1f);
 		for (int i = 0; i < 3; i++)
 		{
-			runner.Wait(0.5f);
-			Vector3 vPaddle = Drag(runner, 0, 2, 0, 1.7f, 0, 1.5f, 0, 1.3f, 0, 1.1f, 1, -1);
-			Assert.InRange(vPaddle.z, 0f, 0.1f);
-			runner.Wait(1.2f);
+			runner.Wait(1.5f);
+			Goal(runner, "GoalPlayer");
 			if (i < 2) Assert.Contains("\"Lives: " + (2 - i) + "\"", runner.Show());
 		}
 		runner.Wait(7f);

@@ -6,16 +6,7 @@ public class GameLancePierreTests
 	const string sSlot = "0_structLevel_0_structMiniGame_5_";
 
 	// level 0 with the creature swum into the slingshot game's trigger: its contact window shows
-	static Runner Enter(bool _bFullVersion)
-	{
-		Runner runner = LevelTests.Level();
-		if (_bFullVersion) GameObject.FindGameObjectWithTag("SavedVariables").GetComponent<LANROREX_SavedVariables>().bLiteVersion = false;
-		Transform trsfGame = runner.Find("GAME_LancePierre").transform, trsfPlayer = runner.Find("Ricky").transform;
-		trsfPlayer.position = trsfGame.position + trsfGame.forward * 5;
-		trsfPlayer.LookAt(trsfGame.position);
-		runner.Hold(KeyCode.Space, 1.5f);
-		return runner;
-	}
+	static Runner Enter(bool _bFullVersion) { return LevelTests.Contact("GAME_LancePierre", _bFullVersion); }
 
 	// Continue, Play, then the fade, the host's cheer and the countdown
 	static void Play(Runner _runner)

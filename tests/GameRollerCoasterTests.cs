@@ -18,7 +18,7 @@ public class GameRollerCoasterTests
 	}
 
 	// one click high on the left, through targets that stand on its ray at those distances
-	public static void Shoot(Runner _runner, GAME_RollerCoaster _scrptGame, params float[] _tfDistances)
+	internal static void Shoot(Runner _runner, GAME_RollerCoaster _scrptGame, params float[] _tfDistances)
 	{
 		Ray ray = Camera.main.ScreenPointToRay(new Vector3(200, 600, 0));
 		foreach (float f in _tfDistances)

@@ -1,8 +1,8 @@
 // Example host's mini game 0 (123Soleil): its own parts and values. The host is the count man at
 // the end of three lanes; the creature walks down the middle one from the start line, two of the
 // three concurrents (named by character index) down the others, and the light beside the count
-// man shows green, orange, red. The characters' templates get the walk clips and the placer that
-// the game reads.
+// man shows green, orange, red. The concurrents, like the level's characters, get the walk clips
+// and the placer that the game reads.
 using UnityEngine;
 
 public static partial class Scenes
@@ -44,9 +44,6 @@ public static partial class Scenes
 		scrptGame.iComboMax = 1;
 		scrptGame.fPlayersSpeed = 0.25f;
 		scrptGame.fConcurrentSpeed = 0.12f;
-
-		foreach (GameObject go in _scrptVariables.scrptCharacterSpawner.goCharactersToInstantiate)
-			Walker123(go, go.GetComponent<AiPlayer>());
 
 		// the count man faces the lanes; the line is 1.1 ahead of the start
 		scrptGame.trsfCountMan = Point(trsf, "CountMan", new Vector3(0, 0, -1f), new Vector3(0, 0, 1));

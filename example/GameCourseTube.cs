@@ -2,7 +2,7 @@
 // units' radius behind the game; the spline template goes once round it in its looping idle clip,
 // its local up along the way, so that the creature slides on the tube's wall. The bonus floats
 // near the axis, the beam sticks out of the wall into the tube, the hole is a plate across the
-// tube open on one side; the creatures get their slidetube clip.
+// tube open on one side.
 using UnityEngine;
 
 public static partial class Scenes
@@ -40,9 +40,6 @@ public static partial class Scenes
 		scrptGame.tTrsfMalus = new[] { trsfBeam, trsfHole };
 		foreach (Transform trsf in new[] { scrptGame.trsfBonusToInstantiate, trsfBeam, trsfHole })
 			trsf.collider.isTrigger = true;
-
-		foreach (GameObject go in _scrptVariables.scrptCharacterSpawner.goCharactersToInstantiate)
-			go.animation.AddClip(AnimClip("slidetube", 1f, WrapMode.Loop), "slidetube");
 		return scrptGame;
 	}
 

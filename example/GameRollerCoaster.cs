@@ -43,10 +43,6 @@ public static partial class Scenes
 		scrptGame.fAddSpeedBonus = 1.05f;
 		scrptGame.fMaxSpeed = 1f;
 		scrptGame.fTimerPopBonus = 1.5f;
-
-		// the creature rides with its coaster clip
-		foreach (GameObject goCharacter in _scrptVariables.scrptCharacterSpawner.goCharactersToInstantiate)
-			goCharacter.animation.AddClip(AnimClip("coaster", 1f, WrapMode.Loop), "coaster");
 		return scrptGame;
 	}
 }

@@ -13,13 +13,14 @@ public static partial class Scenes
 		return go.transform;
 	}
 
+	// a character: the clips of swimming and of the rides, 123 Soleil's walk clips and placer
 	static GameObject Character(int _iIndex)
 	{
 		GameObject go = Engine.NewTemplate(tsCharacters[_iIndex]);
 		CharacterController cc = go.AddComponent<CharacterController>();
 		cc.radius = 0.5f; cc.height = 1f;
 		Animation anim = go.AddComponent<Animation>();
-		foreach (string s in new[] { "idle", "run", "run2", "boost", "idlespecial" })
+		foreach (string s in new[] { "idle", "run", "run2", "boost", "idlespecial", "slidetube", "coaster" })
 			anim.AddClip(AnimClip(s, s == "boost" ? 3f : 1f, s == "idlespecial" || s == "boost" ? WrapMode.Once : WrapMode.Loop), s);
 		go.AddComponent<AudioSource>().playOnAwake = false;
 		GameObject goBoost = new GameObject("Boost");
@@ -32,6 +33,7 @@ public static partial class Scenes
 		scrptPlayer.fMaxRotateHorizontal = 1.5f;
 		scrptPlayer.fMaxRotateVertical = 1f;
 		scrptPlayer.fMaxSpeed = 5f;
+		Walker123(go, scrptPlayer);
 		return go;
 	}
 

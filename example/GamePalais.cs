@@ -80,7 +80,7 @@ public static partial class Scenes
 		Rigidbody bodyEnemy = PalaisBody(trsf, "PaddleEnemy", new Vector3(0, 0, -2f), 0.2f);
 		bodyEnemy.drag = 15f;
 		scrptGame.scrptEnemyPalais = bodyEnemy.gameObject.AddComponent<AiEnemyPalais>();
-		scrptGame.scrptEnemyPalais.trsfParticleChocke = Point(bodyEnemy.transform, "Choke", Vector3.zero, Vector3.forward);
+		scrptGame.scrptEnemyPalais.trsfParticleChocke = Point(bodyEnemy.transform, "ChokeParticle", Vector3.zero, Vector3.forward);
 
 		scrptGame.trsfPalaisSpawner = Point(trsf, "PuckSpawner", new Vector3(0, 0, 1f), new Vector3(0, 0, 2f));
 		scrptGame.trsfPlayerPalaisSpawner = Point(trsf, "PlayerSpawner", new Vector3(0, 0, 2f), new Vector3(0, 0, 3f));

@@ -1,7 +1,8 @@
 // Example host: runs the game's frames on the engine stand-in, driven by an input script, one
 // command a line: "wait S", "click X Y", "press X Y", "move X Y", "release X Y", "tap NAME",
-// "hold KEY S", "show", "prefs", "where NAME". Screen points are pixels of the 1024x768 screen, origin at
-// the lower left. It prints each scene load, OpenURL, Quit and the engine's log lines.
+// "hold KEY S", "show", "prefs", "where NAME" (position, heading and screen point). Screen points
+// are pixels of the 1024x768 screen, origin at the lower left. It prints each scene load, OpenURL,
+// Quit and the engine's log lines.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -84,13 +85,15 @@ public class Runner
 		return null;
 	}
 
-	// the named object's position and heading, to see it move and turn
+	// the named object's position and heading, to see it move and turn, and the screen point where the main camera sees it
 	public string Where(string _sName)
 	{
 		GameObject go = Find(_sName);
-		if (go != null)
-			return string.Format(CultureInfo.InvariantCulture, "  {0} at {1:F1},{2:F1},{3:F1} heading {4:F0}", _sName, go.transform.position.x, go.transform.position.y, go.transform.position.z, Math.Atan2(go.transform.forward.x, go.transform.forward.z) * 180 / Math.PI);
-		return "[runner] nothing named " + _sName;
+		if (go == null) return "[runner] nothing named " + _sName;
+		string sWhere = string.Format(CultureInfo.InvariantCulture, "  {0} at {1:F1},{2:F1},{3:F1} heading {4:F0}", _sName, go.transform.position.x, go.transform.position.y, go.transform.position.z, Math.Atan2(go.transform.forward.x, go.transform.forward.z) * 180 / Math.PI);
+		if (Camera.main == null) return sWhere;
+		Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position);
+		return sWhere + string.Format(CultureInfo.InvariantCulture, ", on screen at {0:F0},{1:F0}", p.x, p.y);
 	}
 
 	public string Prefs()

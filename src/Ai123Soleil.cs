@@ -141,7 +141,7 @@ public class Ai123Soleil : MonoBehaviour {
 	 */ 
 	private void LooseDetection()	{
 		
-		if(scrptCountMan.bIsTurned)	{
+		if(scrptCountMan.bIsTurned && StateMethod != (FState)End)	{
 			
 			fCurrentSpeed = 0;
 			StateMethod = new FState(EnterGoBack);
@@ -372,7 +372,7 @@ public class Ai123Soleil : MonoBehaviour {
 		
 		yield return new WaitForSeconds(Random.Range(0,0.8f));
 		
-		if(!bChoke)	{
+		if(!bChoke && StateMethod == (FState)EnterDelayEnterWalk)	{
 			StateMethod = new FState(EnterWalk);
 		}
 	}

@@ -106,7 +106,6 @@ public class AiBonusCourseSimple : MonoBehaviour
 
     void UpdateTranslator()
     {
-        fCurOffSet += Time.smoothDeltaTime*fCurFactor;
         Vector3 vPos = vInitPos;
         vPos += fCurOffSet * vTranslateAxis;
 

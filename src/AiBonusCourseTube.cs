@@ -30,6 +30,7 @@ public class AiBonusCourseTube : MonoBehaviour
 	
 	public void Setup(Transform _trsfSpline, Transform _trsfParticleHit)
 	{
+		trsfCurTransform = transform;
 		trsfSpline = _trsfSpline;
 		trsfParticleHit = _trsfParticleHit;
 		StateMethod = new FState(UpdateSimple);

@@ -40,6 +40,7 @@ public class AiCoupeSelector : MonoBehaviour
 		else
 		{
 			trsfParticle.gameObject.active = false;
+			iCurTrophy = -1;
 		}
 	}
 	

@@ -92,7 +92,7 @@ public class AiEnemyPalais : MonoBehaviour
 		trsfPoint1 = _trsfPoint1;
 		trsfPoint2 = _trsfPoint2;
 		renderer.material.color = new Color(1,1,1,1);
-		StateMethod = this.EnterPlay;
+		StateMethod = this.EnterWait;
 	}
 	
 	public void DeactivateParticles()

@@ -203,7 +203,7 @@ public class AiPierre : MonoBehaviour
 				{
 					fScalarProduct = 0;
 				}
-				fYRotate = Mathf.Lerp(fYRotate, fCoeff * fVariationY * (1 - fScalarProduct), Time.deltaTime * 10);
+				fYRotate = Mathf.Lerp(fYRotate, fCoeff * fVariationY * (1 + fScalarProduct), Time.deltaTime * 10);
 			}
 			else
 			{

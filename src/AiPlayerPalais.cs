@@ -147,7 +147,7 @@ public class AiPlayerPalais : MonoBehaviour
 		}
 		else
 		{
-			if(Input.GetMouseButtonDown(0))
+			if(Input.GetMouseButton(0))
 			{bRetVal = true;
 			}
 		}

@@ -264,7 +264,7 @@ public class AiTaupe : MonoBehaviour
 	void EnterGoIn()
 	{
 		//Only for the bonus that uses the animation close which is the default animation (game TapeTaupe)
-		if(bMalus == false && trsfBonus.animation.IsPlaying("close"))
+		if(bMalus == false && !trsfBonus.animation.IsPlaying("close"))
 		{
 			trsfBonus.animation.CrossFade("close");
 		}

@@ -29,7 +29,7 @@ public class AiWind : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        curCharacterController = other.GetComponent<CharacterController>();
+        if (other is CharacterController) curCharacterController = (CharacterController)other;
     }
 
     void OnTriggerStay(Collider other)
@@ -38,7 +38,7 @@ public class AiWind : MonoBehaviour
         {
             float fDistance = Vector3.SqrMagnitude(transform.position - other.transform.position);
 
-            if(curCharacterController != null)
+            if(curCharacterController != null && other == curCharacterController)
             {
                 curCharacterController.Move((transform.forward * Mathf.Clamp(fLenght / fDistance, 0 , 9)) * Time.smoothDeltaTime); 
             }

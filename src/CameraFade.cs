@@ -105,8 +105,6 @@ public class CameraFade : MonoBehaviour
 			textureColor.a = fCur;
 			guiTexture.color = textureColor;
 			
-			fDuration -= Time.deltaTime;
-			
 		}
 		else if (iPhase != 0)
 		{

@@ -250,10 +250,10 @@ public class GAME_CourseSimple : LANROREX_Game
 		scrptCameraCourseSimple = trsfExplorationCam.GetComponent<AiCameraCourseSimple>();
 		scrptCameraCourseSimple.trsfWagon = trsfSpline;
 		scrptCameraCourseSimple.trsfPlayer = trsfPlayer;
-		scrptCameraCourseSimple.scrptCourseSimple = scrptCourseSimple;
 		scrptCameraCourseSimple.scrptGameCourseSimple = gameObject.GetComponent<GAME_CourseSimple>();
 		trsfPlayer.gameObject.AddComponent<AiCourseSimple>();
 		scrptCourseSimple = trsfPlayer.gameObject.GetComponent<AiCourseSimple>();
+		scrptCameraCourseSimple.scrptCourseSimple = scrptCourseSimple;
 		scrptCourseSimple.Setup(scrptVariables.bMobile, bButtonMode, trsfSpline, GetComponent<GAME_CourseSimple>(), scrptCameraCourseSimple);
 		scrptCourseSimple.Init();
 		scrptCameraCourseSimple.Init();

@@ -28,12 +28,14 @@ public class GAME_Palais : LANROREX_Game
 	
 	private Vector3				vMargarethNormalPos;
 	private Quaternion			qMargarethNormalRot;
+	private Transform			trsfMargarethNormalParent;
 	
 	// Use this for initialization
 	protected override void Start () 
 	{
 		vMargarethNormalPos = trsfCharacter.position;
 		qMargarethNormalRot = trsfCharacter.rotation;
+		trsfMargarethNormalParent = trsfCharacter.parent;
 		
 		base.Start();
 	}
@@ -284,6 +286,7 @@ public class GAME_Palais : LANROREX_Game
 	{
 		ActivateElements(false);
 		
+		trsfCharacter.parent = trsfMargarethNormalParent;
 		trsfCharacter.localScale = new Vector3(1.5f,1.5f,1.5f);
 		trsfCharacter.position = vMargarethNormalPos;
 		trsfCharacter.rotation = qMargarethNormalRot;

@@ -316,13 +316,13 @@ public class GAME_RollerCoaster : LANROREX_Game
 			trsfExplorationCam.gameObject.AddComponent<AiCameraRollerCoaster>();
 			scrptCameraRollerCoaster = trsfExplorationCam.GetComponent<AiCameraRollerCoaster>();
 			scrptCameraRollerCoaster.trsfPlayer 				= trsfPlayer;
-			scrptCameraRollerCoaster.scrptRollerCoaster 		= scrptRollerCoaster;
 			scrptCameraRollerCoaster.scrptGameRollerCoaster 		= GetComponent<GAME_RollerCoaster>();
 			
 			trsfSammyWagon.gameObject.SetActiveRecursively(true);
 			
 			trsfPlayer.gameObject.AddComponent<AiRollerCoaster>();
 			scrptRollerCoaster = trsfPlayer.gameObject.GetComponent<AiRollerCoaster>();
+			scrptCameraRollerCoaster.scrptRollerCoaster 		= scrptRollerCoaster;
 			
 			scrptRollerCoaster.Init(trsfSpline, trsfSammyWagon, trsfSammyNeck);
 			scrptCameraRollerCoaster.Init(trsfSammyWagon);

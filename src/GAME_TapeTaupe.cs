@@ -342,16 +342,16 @@ public class GAME_TapeTaupe : LANROREX_Game
 							iCombo++;
 						}
 					}	
-				
-					if ( iCombo >= iComboMax)
-					{
-						trsfCharacter.animation.CrossFade("idle3");	
-						StartCoroutine("DelayAnimMaster");
-					}
-				
-					UpdateScore();
-					scrptVariables.scrptSound.PlayBonus();
 				}
+				
+				if ( iCombo >= iComboMax)
+				{
+					trsfCharacter.animation.CrossFade("idle3");	
+					StartCoroutine("DelayAnimMaster");
+				}
+				
+				UpdateScore();
+				scrptVariables.scrptSound.PlayBonus();
 				break;
 			
 			//	Getting Choke (malus)

@@ -303,7 +303,7 @@ public class HUD_InGame : MonoBehaviour
 	{
 		foreach(HUD_Element scrpt in alElements)
 		{	
-			scrptBtn1.DestroyElement();
+			scrpt.DestroyElement();
 			Destroy(scrpt.gameObject);
 		}
 		alElements.Clear();

@@ -395,6 +395,7 @@ public class HUD_Pause : MonoBehaviour {
 			{
 				iCurMoney += _iStep + _iIteration;	
 			}
+			iCurMoney = Mathf.Min(iCurMoney, scrptVariable.GetScriptSavedVariable().iMoney);
 			
 			
 			yield return new WaitForSeconds(0.1f);

@@ -2,8 +2,8 @@
  * Parses JSON text into nested Hashtables and ArrayLists whose leaf values are all strings, in one
  * pass over the characters. sp is a stack of containers to return to when a bracket closes; root
  * and node_list are the object and array being filled, and isarray picks which one receives a
- * finished value. Quoted text is copied as is, so commas and brackets inside strings are not
- * structure.
+ * finished value. Quoted text is copied as is, escapes included, so commas, brackets and escaped
+ * quotes inside strings are not structure.
  */
 using UnityEngine;
 using System.Collections;
@@ -19,11 +19,15 @@ public class JSON:MonoBehaviour {
     string curval = string.Empty;
     string curname = string.Empty;
     bool isarray = false;
-    // Skipping the first and last characters drops the outer braces; e.g. {"a":"1"} scans only
-    // "a":"1".
+    // Skipping the first and last characters drops the outer braces once the text is trimmed; e.g.
+    // {"a":"1"} scans only "a":"1".
+    json = json.Trim ();
     for (int i=1; i<json.Length-1; i++) {
       char c = json [i];
-      if (c == quote) {
+      if (inquote && c == "\\"[0]) {
+        curval += c;
+        curval += json [++i];
+      } else if (c == quote) {
         if (inquote) {
           inquote = false;
           sawquote = true;
@@ -61,7 +65,7 @@ public class JSON:MonoBehaviour {
         }
         isarray = true;
       } else if (c == "]"[0] || c == "}"[0]) {
-        if (sawquote || curval != null) {
+        if (sawquote || curval != string.Empty) {
           if (isarray) {
             node_list.Add (curval);
           } else {
@@ -87,7 +91,7 @@ public class JSON:MonoBehaviour {
         sawquote = false;
         curval = string.Empty;
       } else if (c == ","[0]) {
-        if (sawquote || curval != null) {
+        if (sawquote || curval != string.Empty) {
           if (isarray) {
             node_list.Add (curval);
           } else {
@@ -98,11 +102,13 @@ public class JSON:MonoBehaviour {
           curval = string.Empty;
         }
       } else {
-        // Unquoted characters, spaces included, are appended as text, so numbers stay strings.
-        curval += c;
+        // Unquoted characters but white space are appended as text, so numbers stay strings.
+        if (!char.IsWhiteSpace (c)) {
+          curval += c;
+        }
       }
     }
-    if (sawquote || curval != null) {
+    if (sawquote || curval != string.Empty) {
       if (isarray) {
         node_list.Add (curval);
       } else {

@@ -95,6 +95,7 @@ public class LANROREX_Benchmark : MonoBehaviour
 		
 		if ( Application.platform == RuntimePlatform.IPhonePlayer)
 		{
+			if ( iQuality < 1) iQuality = 1;
 		}
 		else if (iQuality > 0)
 		{

@@ -69,6 +69,7 @@ public class LANROREX_Bonus : MonoBehaviour
 	public void Show(int _iBonus)
 	{
 		Transform trsfBonusToActivate = tTrsfBonusInstantiated[_iBonus];
+		trsfBonusToActivate.gameObject.active = true;
 		trsfBonusToActivate.rotation = trsfCamera.rotation;
 		trsfBonusToActivate.position = trsfCamera.position + trsfCamera.forward * 0.4f;
 	}

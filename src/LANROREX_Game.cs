@@ -835,6 +835,7 @@ public class LANROREX_Game : MonoBehaviour
 		
 		//---------------			HUD IN GAME
 		
+		if(scrptHUDIngame != null) Destroy(scrptHUDIngame);
 		scrptHUDIngame = gameObject.AddComponent<HUD_InGame>();
 		scrptHUDIngame.Setup(scrptVariables);
 		

@@ -38,7 +38,7 @@ public class LANROREX_Input : MonoBehaviour {
                 return -1;
         }
         else
-            if ( Input.GetMouseButton(0) && _pixelInset.Contains ( Input.mousePosition))
+            if ( Input.GetMouseButtonDown(0) && _pixelInset.Contains ( Input.mousePosition))
                 return 0;
 
         return -1; // not in this area
@@ -108,7 +108,7 @@ public class LANROREX_Input : MonoBehaviour {
     {
         if ( bMobile )
         {
-            if ( Input.touchCount > 0)
+            if ( Input.touchCount > _iTouchIndice)
             {
                 if ( Input.GetTouch(_iTouchIndice).phase == TouchPhase.Ended)
                     return true;

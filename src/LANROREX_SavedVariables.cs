@@ -66,8 +66,9 @@ public class LANROREX_SavedVariables : MonoBehaviour
 		if(iCurPlayer == -1) iCurPlayer = 0;
 		LoadPlayer(iCurPlayer);
 		
-		if(go != null)
+		if(go != null && go != gameObject)
 		{
+			Destroy(gameObject);
 		}
 		else
 		{
@@ -271,7 +272,7 @@ public class LANROREX_SavedVariables : MonoBehaviour
 	
 	public int GetAvancement(int _iPlayerIndice)
 	{
-		iCurAvancement = 0;
+		int iCurAvancement = 0;
 		
 		int iCountCharacter = 0;
 		for(int i = 0; i < 8; i++)
@@ -323,7 +324,7 @@ public class LANROREX_SavedVariables : MonoBehaviour
 		
 		PlayerPrefs.SetInt(_iPlayerIndice+"_money", 0);
 		
-		for(int i = 0; i < 8; i++) PlayerPrefs.DeleteKey(_iPlayerIndice+"_structCharacter_bDebloqued_"+i);
+		for(int i = 2; i < 8; i++) PlayerPrefs.DeleteKey(_iPlayerIndice+"_structCharacter_bDebloqued_"+i);
 		
 		// If it's the current player, reload other
 		if(_iPlayerIndice == iCurPlayer)

@@ -146,10 +146,13 @@ public class LANROREX_Sound : MonoBehaviour
 			asPaletPlayer.playOnAwake = false;
 			asPaletPlayer.loop = false;
 			asPaletPlayer.clip = Resources.Load("Sound/BoingPaletPlayer") as AudioClip;
+			asPalet = gameObject.AddComponent<AudioSource>();
+			asPalet.clip = asPaletPlayer.clip;
 		}
 		else
 		{
 			Destroy(asPaletPlayer);
+			Destroy(asPalet);
 		}
 	}
 	
@@ -212,7 +215,7 @@ public class LANROREX_Sound : MonoBehaviour
 		
 		asMusic.Stop();
 		asMusic.clip = acMusics[_iIndice];
-		asMusic.volume = 0.45f;
+		asMusic.volume = _fVolume;
 		asMusic.loop = true;
 		asMusic.Play();
 	}
@@ -234,7 +237,7 @@ public class LANROREX_Sound : MonoBehaviour
 		
 		asMusic.Stop();
 		asMusic.clip = acMusics[_iIndice];
-		asMusic.volume = 0.45f;
+		asMusic.volume = _fVolume;
 		asMusic.loop = _bLoop;
 		asMusic.Play();
 	}
@@ -249,7 +252,7 @@ public class LANROREX_Sound : MonoBehaviour
 		
 		asMusic.Stop();
 		asMusic.clip = acMusics[_iIndice];
-		asMusic.volume = 0.45f;
+		asMusic.volume = _fVolume;
 		asMusic.loop = _bLoop;
 		asMusic.Play();
 		

@@ -11,7 +11,7 @@ public class LocalizationSettings : ScriptableObject {
   public string defaultLangCode = "EN";
 
   public static LanguageCode GetLanguageEnum(string langCode){
-    langCode = langCode.ToUpper();
+    langCode = langCode.ToUpperInvariant();
     foreach (LanguageCode enumCode in Enum.GetValues(typeof(LanguageCode))) {
       // Matches the upper-cased input to enum names, so "en" finds EN; anything else logs an error
       // and returns EN.

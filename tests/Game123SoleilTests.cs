@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -66,6 +67,26 @@ public class Game123SoleilTests
 		Assert.InRange(fDistance - scrptPlayer.GetDistance(), 0.25f, 0.4f);
 		Assert.True(scrptPlayer.GetDistance() > 0.1f);
 		Assert.Equal(0f, scrptPlayer.fScore);
+	}
+
+	[Fact]
+	public void AConcurrentAboutToStartStaysPutWhenTheGameEndsMeanwhile()
+	{
+		Runner runner = Game(true);
+		FieldInfo fiState = typeof(Ai123Soleil).GetField("StateMethod", BindingFlags.NonPublic | BindingFlags.Instance);
+		Ai123Soleil scrptWaiting = null;
+		for (int i = 0; i < 300 && scrptWaiting == null; i++)
+		{
+			runner.Frames(1);
+			foreach (GameObject go in Engine.AllObjects())
+				if (go.GetComponent<Ai123Soleil>() != null && ((System.Delegate)fiState.GetValue(go.GetComponent<Ai123Soleil>())).Method.Name == "EnterDelayEnterWalk")
+					scrptWaiting = go.GetComponent<Ai123Soleil>();
+		}
+		// the creature reaches the line while that concurrent's random start delay runs
+		runner.Find("GAME_123Soleil").GetComponent<GAME_123Soleil>().SomeOneWon(runner.Find("Ricky").transform);
+		Vector3 v = scrptWaiting.transform.position;
+		runner.Wait(1f);
+		Assert.Equal(v, scrptWaiting.transform.position);
 	}
 
 	[Fact]

@@ -71,6 +71,7 @@ public class GameCourseSimpleTests
 		Assert.Contains("\"3\" at 512,512", runner.Show());
 		runner.Wait(4.5f);
 		Assert.Contains("\"Lives: 3\"", runner.Show());
+		Assert.Equal(runner.Find("Ricky").GetComponent<AiCourseSimple>(), Camera.main.GetComponent<AiCameraCourseSimple>().scrptCourseSimple);
 
 		// each catch gives 10, the fifth also a combo of 10, and 100 points a life
 		Dictionary<AiBonusCourseSimple, int> dicLanes = new Dictionary<AiBonusCourseSimple, int>();

@@ -74,6 +74,9 @@ public class GamePalaisTests
 		Assert.Equal(3, PlayerPrefs.GetInt("0_structLevel_0_structMiniGame_6_iScore"));
 		Assert.Equal(1, PlayerPrefs.GetInt("0_structLevel_0_structMiniGame_6_iTrophy"));
 		Assert.Equal(100, PlayerPrefs.GetInt("0_money"));
+		// the host stood on the enemy's paddle during the game and is back in the game's place
+		Transform trsfGame = runner.Find("GAME_Palais").transform;
+		Assert.Equal(trsfGame, trsfGame.GetComponent<GAME_Palais>().trsfCharacter.parent);
 
 		runner.Click(590, 120);
 		Assert.Contains("[btnPause]", runner.Show());
@@ -124,6 +127,27 @@ public class GamePalaisTests
 		runner.Click(834, 120);
 		Assert.Contains("\"Continue\"", runner.Show());
 		Assert.Contains("\"32\" at 762,460", runner.Show());
+	}
+
+	[Fact]
+	public void APressInAFrameWithNoPhysicsStepStillTakesThePaddle()
+	{
+		Runner runner = Game(true);
+		// twice the frame rate: a physics step every other frame, the two presses a frame apart
+		Engine.fFrame = 1f / 60f;
+		try
+		{
+			for (int i = 0; i < 2; i++)
+			{
+				runner.Frames(1);
+				float fX = i == 0 ? 0.5f : -0.5f;
+				Assert.InRange(Drag(runner, 0, 2, fX, 1.5f, fX, 1.5f, fX, 1.5f, fX, 1.5f, fX, 1.5f, fX, 1.5f, fX, 1.5f, fX, 1.5f).x, fX - 0.2f, fX + 0.2f);
+			}
+		}
+		finally
+		{
+			Engine.fFrame = 1f / 30f;
+		}
 	}
 
 	[Fact]

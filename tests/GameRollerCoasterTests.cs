@@ -43,6 +43,7 @@ public class GameRollerCoasterTests
 		runner.Wait(7.5f);
 		Assert.Contains("\"Lives: 3\"", runner.Show());
 		Transform trsfPlayer = runner.Find("Ricky").transform;
+		Assert.Equal(trsfPlayer.GetComponent<AiRollerCoaster>(), Camera.main.GetComponent<AiCameraRollerCoaster>().scrptRollerCoaster);
 		Vector3 vStart = trsfPlayer.position;
 		int iMoney = PlayerPrefs.GetInt("0_money");
 		for (int i = 0; i < 12; i++) { runner.Tap("Target"); runner.Wait(0.5f); }

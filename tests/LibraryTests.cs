@@ -15,6 +15,15 @@ public class LibraryTests
 		ArrayList c = (ArrayList)a["c"];
 		Assert.Equal(new object[] { "x,y", "z" }, c.ToArray());
 		Assert.Equal("2", root["d"]);
+		Assert.Equal(2, root.Count);
+		Assert.Equal(2, a.Count);
+
+		// laid out on lines, with an empty array, an escaped quote and a nested object last
+		root = JSON.ParseJSON("{\n  \"e\": [],\n  \"f\": {\"g\": \"say \\\"hi\\\", \\\"}\"}\n}\n");
+		Assert.Empty((ArrayList)root["e"]);
+		Assert.Equal("say \\\"hi\\\", \\\"}", ((Hashtable)root["f"])["g"]);
+		Assert.Equal(2, root.Count);
+		Assert.Single((Hashtable)root["f"]);
 	}
 
 	static XMLNode Sample()

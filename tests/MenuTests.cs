@@ -84,6 +84,19 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ASecondCopyOfTheSettingsGoesAwayAndTheFirstOneStays()
+	{
+		Runner runner = Home();
+		LANROREX_SavedVariables saved = Saved();
+		Object.Instantiate(Resources.Load("Tweaks/LANROREX_SavedVariables"));
+		runner.Frames(1);
+		int iCount = 0;
+		foreach (GameObject go in Engine.AllObjects()) if (go.GetComponent<LANROREX_SavedVariables>() != null) iCount++;
+		Assert.Equal(1, iCount);
+		Assert.Equal(saved, Saved());
+	}
+
+	[Fact]
 	public void ProgressCountsTrophiesAndBoughtCharacters()
 	{
 		Home();

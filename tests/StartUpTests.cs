@@ -17,7 +17,10 @@ public class StartUpTests
 		Runner runner = new Runner(NewPrefs(), null);
 		runner.Wait(1f);
 		Assert.Contains("[logoMimeno]", runner.Show());
-		runner.Wait(2f);
+		// the fade that starts at 1.4 s is half way up its 0.7 s a third of a second later
+		runner.Wait(0.75f);
+		Assert.InRange(runner.Find("Fader").guiTexture.color.a, 0.3f, 0.7f);
+		runner.Wait(1.25f);
 		Assert.Contains("[logoCanal]", runner.Show());
 		runner.Wait(2f);
 		Assert.Contains("[logonwaves]", runner.Show());

@@ -79,8 +79,10 @@ public class Game123SoleilTests
 		{
 			runner.Frames(1);
 			foreach (GameObject go in Engine.AllObjects())
-				if (go.GetComponent<Ai123Soleil>() != null && ((System.Delegate)fiState.GetValue(go.GetComponent<Ai123Soleil>())).Method.Name == "EnterDelayEnterWalk")
-					scrptWaiting = go.GetComponent<Ai123Soleil>();
+			{
+				Ai123Soleil scrpt = go.GetComponent<Ai123Soleil>();
+				if (scrpt != null && ((System.Delegate)fiState.GetValue(scrpt)).Method.Name == "EnterDelayEnterWalk") scrptWaiting = scrpt;
+			}
 		}
 		// the creature reaches the line while that concurrent's random start delay runs
 		runner.Find("GAME_123Soleil").GetComponent<GAME_123Soleil>().SomeOneWon(runner.Find("Ricky").transform);

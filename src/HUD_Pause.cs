@@ -244,8 +244,8 @@ public class HUD_Pause : MonoBehaviour {
 			{
 				int iTrophy = scrptVariable.GetScriptSavedVariable().tCurstructLevels.tsMiniGames[i].iTrophy;
 				
-				scrptBtnMiniGames[i] = scrptVariable.scrptHud.CreateGuiButton("IcoMiniGameTrophy_"+(i+1), 170f + (170 * (i %5)), 600 - (((int) ((int) i / (int)5)) * 220), 2, LANROREX_Statics.GuiAnchor.MiddleCenter, string.Empty, TextAnchor.MiddleCenter , ShowConfirmationMiniGamesLevelCallBack, true,i);
-				scrptlblTrophyTrophies[i] = scrptVariable.scrptHud.CreateGuiLabel("trophy_0"+iTrophy, 170f + (170 * (i %5)), 530 - (((int) ((int) i / (int)5)) * 220), 5, LANROREX_Statics.GuiAnchor.MiddleCenter, string.Empty, TextAnchor.MiddleCenter , null, true);
+				scrptBtnMiniGames[i] = scrptVariable.scrptHud.CreateGuiButton("IcoMiniGameTrophy_"+(i+1), 170f + (170 * (i %5)), 600 - ((i / 5) * 220), 2, LANROREX_Statics.GuiAnchor.MiddleCenter, string.Empty, TextAnchor.MiddleCenter , ShowConfirmationMiniGamesLevelCallBack, true,i);
+				scrptlblTrophyTrophies[i] = scrptVariable.scrptHud.CreateGuiLabel("trophy_0"+iTrophy, 170f + (170 * (i %5)), 530 - ((i / 5) * 220), 5, LANROREX_Statics.GuiAnchor.MiddleCenter, string.Empty, TextAnchor.MiddleCenter , null, true);
 				
 			}
 			
@@ -376,7 +376,7 @@ public class HUD_Pause : MonoBehaviour {
 	public void RefreshMoney()
 	{
 		int iMoney = scrptVariable.GetScriptSavedVariable().iMoney - iCurMoney;
-		int iStep = Mathf.Clamp((int) (iMoney / 25), 1, 100000);
+		int iStep = Mathf.Clamp(iMoney / 25, 1, 100000);
 		StartCoroutine(WaitAndRefreshMoney(iMoney, iStep));
 	}
 	
@@ -439,22 +439,22 @@ public class HUD_Pause : MonoBehaviour {
 			scrptBtnLevels = new HUD_Button[5];
 			scrptLblLockersLevel = new HUD_Element[5];
 			
-			Vector2[] postTBtn = new Vector2[5];
+			Vector2[] tPosBtnLevels = new Vector2[5];
 		
-			postTBtn[0] = new Vector2(302f, 450f);
-			postTBtn[1] = new Vector2(422f, 590f);
-			postTBtn[2] = new Vector2(602f, 590f);
-			postTBtn[3] = new Vector2(722f, 450f);
-			postTBtn[4] = new Vector2(512f, 350f);
+			tPosBtnLevels[0] = new Vector2(302f, 450f);
+			tPosBtnLevels[1] = new Vector2(422f, 590f);
+			tPosBtnLevels[2] = new Vector2(602f, 590f);
+			tPosBtnLevels[3] = new Vector2(722f, 450f);
+			tPosBtnLevels[4] = new Vector2(512f, 350f);
 			
 			for(int i = 0; i < 5; i++)
 			{
-				scrptBtnLevels[i] = scrptVariable.scrptHud.CreateGuiButton("BtnLevelArea_"+i, postTBtn[i].x, postTBtn[i].y, 2, LANROREX_Statics.GuiAnchor.MiddleCenter, string.Empty, TextAnchor.MiddleCenter , ShowConfirmationGoBackLevelCallBack, true,i);
+				scrptBtnLevels[i] = scrptVariable.scrptHud.CreateGuiButton("BtnLevelArea_"+i, tPosBtnLevels[i].x, tPosBtnLevels[i].y, 2, LANROREX_Statics.GuiAnchor.MiddleCenter, string.Empty, TextAnchor.MiddleCenter , ShowConfirmationGoBackLevelCallBack, true,i);
 				
-				HUD_Element tmp = scrptVariable.scrptHud.CreateGuiLabel("locker", postTBtn[i].x, postTBtn[i].y, 3, LANROREX_Statics.GuiAnchor.MiddleCenter, string.Empty, TextAnchor.MiddleCenter , null);
-				ActivateGuiElement(tmp, false);
+				HUD_Element scrptLblLocker = scrptVariable.scrptHud.CreateGuiLabel("locker", tPosBtnLevels[i].x, tPosBtnLevels[i].y, 3, LANROREX_Statics.GuiAnchor.MiddleCenter, string.Empty, TextAnchor.MiddleCenter , null);
+				ActivateGuiElement(scrptLblLocker, false);
 				
-				scrptLblLockersLevel[i] = tmp;
+				scrptLblLockersLevel[i] = scrptLblLocker;
 				
 			}
 			

@@ -13,8 +13,8 @@ public class HUD_Interpolator : MonoBehaviour
 		curGuiText = GetComponent<HUD_Element>().trsfText.guiText;
 		fScreenWitdh = Screen.width;
 		fScreenHeight = Screen.height;
-		fScreenWidthReference = fScreenWitdh / 1024.0f;
-		fScreenHeightReference = fScreenHeight / 768.0f;
+		fWidthRatio = fScreenWitdh / 1024.0f;
+		fHeightRatio = fScreenHeight / 768.0f;
 	}
 	
 	void Update() 
@@ -26,15 +26,14 @@ public class HUD_Interpolator : MonoBehaviour
 	GUIText curGuiText;
 	float fScreenWitdh;
 	float fScreenHeight;
-	float fScreenWidthReference;
-	float fScreenHeightReference;
+	float fWidthRatio;
+	float fHeightRatio;
 	float fTimerDisappear;
 	public bool bComboIsOver;
 	
 	Vector2 ConvertPosition(float _fX, float _fY)
 	{
-		float fW = fScreenWidthReference; float fH = fScreenHeightReference;
-		return new Vector2(_fX * fW, _fY * fH);
+		return new Vector2(_fX * fWidthRatio, _fY * fHeightRatio);
 	}
 
 	public void ShowEaseElastic(float _fYDist)

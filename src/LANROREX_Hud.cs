@@ -20,8 +20,8 @@ public class LANROREX_Hud : MonoBehaviour {
     private float fScreenWitdh;
     private float fScreenHeight;
 
-    private float fScreenWidthReference;
-    private float fScreenHeightReference;
+    private float fWidthRatio;
+    private float fHeightRatio;
 
     private string sTexturesPath;
     private float fScaleFactor;
@@ -61,8 +61,8 @@ public class LANROREX_Hud : MonoBehaviour {
         fScreenWitdh = Screen.width;
         fScreenHeight = Screen.height;
 
-        fScreenWidthReference = fScreenWitdh / 1024;
-        fScreenHeightReference = fScreenHeight / 768;
+        fWidthRatio = fScreenWitdh / 1024;
+        fHeightRatio = fScreenHeight / 768;
 
     }
 
@@ -76,17 +76,17 @@ public class LANROREX_Hud : MonoBehaviour {
     // @arg _fWidth is a fraction of the screen width.
     // @arg _fHeight is a fraction of the screen height.
 	// --------------------------------------------------------------
-    private GameObject CreateGuiTextureProportionnalToScreen ( string _sTextureName,  float _fX,  float _fY,  float _fWidth,  float _fHeight, float fZOrder)
+    private GameObject CreateGuiTextureProportionnalToScreen ( string _sTextureName,  float _fX,  float _fY,  float _fWidth,  float _fHeight, float _fZOrder)
     {
-		GameObject guiTrsfToInstantiate = new GameObject("cadreContact");
-		guiTrsfToInstantiate.AddComponent<GUITexture>();
+		GameObject goGuiTexture = new GameObject("cadreContact");
+		goGuiTexture.AddComponent<GUITexture>();
 		
-		guiTrsfToInstantiate.guiTexture.texture = Instantiate(Resources.Load("TexturesHud/"+_sTextureName)) as Texture;
-		guiTrsfToInstantiate.transform.position = new Vector3 (0,0,fZOrder);
-		guiTrsfToInstantiate.transform.localScale = new Vector3 (0,0,1);
-		guiTrsfToInstantiate.guiTexture.pixelInset = new Rect(_fX * fScreenWitdh, _fY*fScreenHeight, fScreenWitdh *_fWidth,fScreenHeight * _fHeight);
+		goGuiTexture.guiTexture.texture = Instantiate(Resources.Load("TexturesHud/"+_sTextureName)) as Texture;
+		goGuiTexture.transform.position = new Vector3 (0,0,_fZOrder);
+		goGuiTexture.transform.localScale = new Vector3 (0,0,1);
+		goGuiTexture.guiTexture.pixelInset = new Rect(_fX * fScreenWitdh, _fY*fScreenHeight, fScreenWitdh *_fWidth,fScreenHeight * _fHeight);
 		
-        return guiTrsfToInstantiate;
+        return goGuiTexture;
     }
 
     // replaces a "CHARACTER_n" key in the text by the localized character name
@@ -98,11 +98,9 @@ public class LANROREX_Hud : MonoBehaviour {
 
         if ( index != -1 )
         {
-            newText = _Text.Substring(0,index);
+            int iCharacter = int.Parse(_Text.Substring(index + 10,1));
 
-            int character = int.Parse(_Text.Substring(index + 10,1));
-
-            newText = _Text.Substring(0,index) + Language.Get("CHARACTER_" + character) + _Text.Substring(index + 11,_Text.Length - (index + 11));
+            newText = _Text.Substring(0,index) + Language.Get("CHARACTER_" + iCharacter) + _Text.Substring(index + 11,_Text.Length - (index + 11));
         }
 
         return newText;
@@ -111,19 +109,13 @@ public class LANROREX_Hud : MonoBehaviour {
     // ratio with our reference is always 1024x768
     private Vector2 ConvertPosition ( float _fX, float _fY)
     {
-        float fWidthRatio = fScreenWidthReference;
-        float fHeightRatio = fScreenHeightReference;
-
         return new Vector2(_fX*fWidthRatio,_fY*fHeightRatio);
     }
 
     private Vector2 ConvertSize ( float _fX, float _fY)
     {
-        if ( fScreenWitdh != fScreenWidthReference && fScreenHeight!= fScreenHeightReference)
+        if ( fScreenWitdh != fWidthRatio && fScreenHeight!= fHeightRatio)
         {
-            float fWidthRatio = fScreenWidthReference;
-            float fHeightRatio = fScreenHeightReference;
-
             float fX;
             float fY;
 
@@ -197,21 +189,21 @@ public class LANROREX_Hud : MonoBehaviour {
     // ratio column depend on the graphic designer graph
     private Transform CreateGuiLabelProportionnalToTexture ( string _sTextureName,  float _fX,  float _fY,  int _iZOrder, LANROREX_Statics.GuiAnchor _TextureAnchor, Statics.FunctionDelegate _callBack)
     {
-        GameObject guiButton = null;
+        GameObject guiLabel = null;
 
         if ( _sTextureName == string.Empty)
         {
-            guiButton = new GameObject("Label" + _sTextureName);
-            guiButton.AddComponent<HUD_Label>();
+            guiLabel = new GameObject("Label" + _sTextureName);
+            guiLabel.AddComponent<HUD_Label>();
         }
         else
         {
-            guiButton = Instantiate(Resources.Load(sTexturesPath + _sTextureName)) as GameObject;
+            guiLabel = Instantiate(Resources.Load(sTexturesPath + _sTextureName)) as GameObject;
 
-            guiButton.AddComponent<HUD_Label>();
+            guiLabel.AddComponent<HUD_Label>();
 
-            float fWidth = guiButton.guiTexture.texture.width;
-            float fHeight = guiButton.guiTexture.texture.height;
+            float fWidth = guiLabel.guiTexture.texture.width;
+            float fHeight = guiLabel.guiTexture.texture.height;
 
             Vector2 v2Position = ConvertPosition(_fX,_fY);  
             Vector2 v2Size = ConvertSize(fWidth,fHeight);
@@ -219,19 +211,19 @@ public class LANROREX_Hud : MonoBehaviour {
             switch (_TextureAnchor)
             {
             case LANROREX_Statics.GuiAnchor.MiddleCenter:
-                guiButton.guiTexture.pixelInset = new Rect( v2Position.x-v2Size.x/2,v2Position.y- v2Size.y/2,v2Size.x,v2Size.y);
+                guiLabel.guiTexture.pixelInset = new Rect( v2Position.x-v2Size.x/2,v2Position.y- v2Size.y/2,v2Size.x,v2Size.y);
                 break;
             case LANROREX_Statics.GuiAnchor.MiddleRight:
-                guiButton.guiTexture.pixelInset = new Rect( v2Position.x-v2Size.x,v2Position.y- v2Size.y/2,v2Size.x,v2Size.y);
+                guiLabel.guiTexture.pixelInset = new Rect( v2Position.x-v2Size.x,v2Position.y- v2Size.y/2,v2Size.x,v2Size.y);
                 break;
             case LANROREX_Statics.GuiAnchor.MiddleLeft:
-                guiButton.guiTexture.pixelInset = new Rect( v2Position.x,v2Position.y- v2Size.y/2,v2Size.x,v2Size.y);
+                guiLabel.guiTexture.pixelInset = new Rect( v2Position.x,v2Position.y- v2Size.y/2,v2Size.x,v2Size.y);
                 break;
             case LANROREX_Statics.GuiAnchor.LowerLeft:
-                guiButton.guiTexture.pixelInset = new Rect( v2Position.x,v2Position.y,v2Size.x,v2Size.y);
+                guiLabel.guiTexture.pixelInset = new Rect( v2Position.x,v2Position.y,v2Size.x,v2Size.y);
                 break;
             case LANROREX_Statics.GuiAnchor.LowerCenter:
-                guiButton.guiTexture.pixelInset = new Rect( v2Position.x-v2Size.x/2,v2Position.y-v2Size.y*0.6f,v2Size.x,v2Size.y);
+                guiLabel.guiTexture.pixelInset = new Rect( v2Position.x-v2Size.x/2,v2Position.y-v2Size.y*0.6f,v2Size.x,v2Size.y);
                 break;
             default:
                 break;
@@ -240,30 +232,30 @@ public class LANROREX_Hud : MonoBehaviour {
         }
 
 
-        guiButton.transform.position = new Vector3 ( 0,0, _iZOrder);
-        guiButton.transform.localScale = new Vector3 ( 0,0,1);
+        guiLabel.transform.position = new Vector3 ( 0,0, _iZOrder);
+        guiLabel.transform.localScale = new Vector3 ( 0,0,1);
 
 
 
-        return guiButton.transform;
+        return guiLabel.transform;
         
     }
 
     // ratio column depend on the graphic designer graph
     private Transform CreateGuiLabelFixedSize ( string _sTextureName,  float _fX,  float _fY,  int _iZOrder, LANROREX_Statics.GuiAnchor _TextureAnchor, Statics.FunctionDelegate _callBack, float _fWidth, float _fHeight)
     {
-        GameObject guiButton = null;
+        GameObject guiLabel = null;
         
         if ( _sTextureName == string.Empty)
         {
-            guiButton = new GameObject("Label" + _sTextureName);
-            guiButton.AddComponent<HUD_Label>();
+            guiLabel = new GameObject("Label" + _sTextureName);
+            guiLabel.AddComponent<HUD_Label>();
         }
         else
         {
-            guiButton = Instantiate(Resources.Load(sTexturesPath + _sTextureName)) as GameObject;
+            guiLabel = Instantiate(Resources.Load(sTexturesPath + _sTextureName)) as GameObject;
             
-            guiButton.AddComponent<HUD_Label>();
+            guiLabel.AddComponent<HUD_Label>();
             
             Vector2 v2Position = ConvertPosition(_fX,_fY);  
             
@@ -271,13 +263,13 @@ public class LANROREX_Hud : MonoBehaviour {
             switch (_TextureAnchor)
             {
             case LANROREX_Statics.GuiAnchor.MiddleCenter:
-                guiButton.guiTexture.pixelInset = new Rect( v2Position.x-_fWidth/2,v2Position.y- _fHeight/2,_fWidth,_fHeight);
+                guiLabel.guiTexture.pixelInset = new Rect( v2Position.x-_fWidth/2,v2Position.y- _fHeight/2,_fWidth,_fHeight);
                 break;
             case LANROREX_Statics.GuiAnchor.MiddleRight:
-                guiButton.guiTexture.pixelInset = new Rect( v2Position.x-_fWidth,v2Position.y- _fHeight/2,_fWidth, _fHeight);
+                guiLabel.guiTexture.pixelInset = new Rect( v2Position.x-_fWidth,v2Position.y- _fHeight/2,_fWidth, _fHeight);
                 break;
             case LANROREX_Statics.GuiAnchor.LowerLeft:
-                guiButton.guiTexture.pixelInset = new Rect( v2Position.x,v2Position.y,_fWidth, _fHeight);
+                guiLabel.guiTexture.pixelInset = new Rect( v2Position.x,v2Position.y,_fWidth, _fHeight);
                 break;
             default:
                 break;
@@ -286,12 +278,12 @@ public class LANROREX_Hud : MonoBehaviour {
         }
         
         
-        guiButton.transform.position = new Vector3 ( 0,0, _iZOrder);
-        guiButton.transform.localScale = new Vector3 ( 0,0,1);
+        guiLabel.transform.position = new Vector3 ( 0,0, _iZOrder);
+        guiLabel.transform.localScale = new Vector3 ( 0,0,1);
         
         
         
-        return guiButton.transform;
+        return guiLabel.transform;
         
     }
 
@@ -388,9 +380,9 @@ public class LANROREX_Hud : MonoBehaviour {
         return scrptLabels;
     }
 
-    public HUD_Label CreateGuiLabelFixedSize (string _sTextureName, float _fX, float _fY,  int _iZOrder, LANROREX_Statics.GuiAnchor _TextureAnchor, string _sText, TextAnchor _TextAnchor, Statics.FunctionDelegate _callBack, float _fWidth, float _Height)
+    public HUD_Label CreateGuiLabelFixedSize (string _sTextureName, float _fX, float _fY,  int _iZOrder, LANROREX_Statics.GuiAnchor _TextureAnchor, string _sText, TextAnchor _TextAnchor, Statics.FunctionDelegate _callBack, float _fWidth, float _fHeight)
     {
-        Transform trsfObjectBackground = CreateGuiLabelFixedSize(_sTextureName, _fX, _fY,_iZOrder, _TextureAnchor, _callBack,_fWidth,_Height);
+        Transform trsfObjectBackground = CreateGuiLabelFixedSize(_sTextureName, _fX, _fY,_iZOrder, _TextureAnchor, _callBack,_fWidth,_fHeight);
         
         Transform trsfText = null;
         

@@ -37,10 +37,10 @@ public class AiBonusSpawnerLancePierre : MonoBehaviour {
 			
 			Destroy(_scrptBonus.transform.GetComponent<BoxCollider>());
 			
-			SphereCollider scrptSphereCollider =_scrptBonus.transform.gameObject.AddComponent<SphereCollider>();
+			SphereCollider sCollider =_scrptBonus.transform.gameObject.AddComponent<SphereCollider>();
 			
-			scrptSphereCollider.isTrigger = true;
-			scrptSphereCollider.radius = 1.0f;
+			sCollider.isTrigger = true;
+			sCollider.radius = 1.0f;
 		}
 	}
 	

@@ -54,17 +54,17 @@ public class AiCameraRollerCoaster : MonoBehaviour
 	
 	void OnTriggerEnter(Collider other)
 	{
-		AiBonusRollerCoaster trsfBonus = other.GetComponent<AiBonusRollerCoaster>();
+		AiBonusRollerCoaster scrptBonus = other.GetComponent<AiBonusRollerCoaster>();
 		
-		if(trsfBonus != null)
+		if(scrptBonus != null)
 		{
 			
-			if(trsfBonus.scrptBonus == null)
+			if(scrptBonus.scrptBonus == null)
 			{
 				Shake();
-				scrptGameRollerCoaster.EnemyWon(true, trsfBonus);
+				scrptGameRollerCoaster.EnemyWon(true, scrptBonus);
 			}
-			trsfBonus.DestroyBonus();
+			scrptBonus.DestroyBonus();
 		}
 	}
 	

@@ -15,7 +15,7 @@ public class AiCourseSimple : MonoBehaviour
     int iPrevAction;
     bool bGoLeft;
     bool bGoRight;
-    bool bPrefLeft;
+    bool bPrevLeft;
     bool bPrevRight;
     bool bCurLeft;
     bool bCurRight;
@@ -57,7 +57,7 @@ public class AiCourseSimple : MonoBehaviour
 
         animation.CrossFade("idle");
         transform.position = trsfWagon.position;
-        transform.LookAt(transform.position+((Transform)trsfWagon).up*10);
+        transform.LookAt(transform.position+trsfWagon.up*10);
         gameObject.AddComponent<SphereCollider>();
         SphereCollider sCollider = gameObject.GetComponent<SphereCollider>();
         sCollider.isTrigger = true;
@@ -129,7 +129,7 @@ public class AiCourseSimple : MonoBehaviour
                 {
                     if (bGoLeft && !bGoRight)
                     {
-						if(!bPrefLeft)
+						if(!bPrevLeft)
 						{
 							scprtPlayer.PlayWoosh(0.4f);
 						}
@@ -148,7 +148,7 @@ public class AiCourseSimple : MonoBehaviour
                         else
                             if (Mathf.Abs(fAngleDeviceZ) < 0.35f)
                             {
-								if(bPrefLeft ||bPrevRight )
+								if(bPrevLeft ||bPrevRight )
 								{
 									scprtPlayer.PlayWoosh(0.4f);
 								}
@@ -183,7 +183,7 @@ public class AiCourseSimple : MonoBehaviour
                 if (Input.GetKey(KeyCode.LeftArrow))
                 {
                     bGoLeft = true;
-					if(!bPrefLeft)
+					if(!bPrevLeft)
 					{
 						scprtPlayer.PlayWoosh(0.4f);
 					}
@@ -205,7 +205,7 @@ public class AiCourseSimple : MonoBehaviour
                     {
                         bGoRight = false;
                         bGoLeft = false;
-						if(bPrefLeft ||bPrevRight )
+						if(bPrevLeft ||bPrevRight )
 						{
 							scprtPlayer.PlayWoosh(0.4f);
 						}
@@ -214,12 +214,12 @@ public class AiCourseSimple : MonoBehaviour
 
 
             }
-            bPrefLeft = bGoLeft;
+            bPrevLeft = bGoLeft;
             bPrevRight=bGoRight;
 
             vOffSet = trsfWagon.right * fOffSetX;
             trsfCurTransform.position = trsfWagon.position + vOffSet;
-            trsfCurTransform.LookAt(trsfCurTransform.position + ((Transform)trsfWagon).up * 10);
+            trsfCurTransform.LookAt(trsfCurTransform.position + trsfWagon.up * 10);
         }
     }
 }

@@ -70,8 +70,8 @@ public class AiCourseTube : MonoBehaviour
 	{
 		if(bReady)
 		{
-			float fOffSetRot = 220.0f;
-			if(Time.timeScale != 1.0f)		fOffSetRot = 320.0f;
+			float fRotSpeed = 220.0f;
+			if(Time.timeScale != 1.0f)		fRotSpeed = 320.0f;
 			
 			transform.position = trsfWagon.position;
 			transform.LookAt(transform.position + trsfWagon.up * 10);
@@ -85,16 +85,16 @@ public class AiCourseTube : MonoBehaviour
 			if(bMobile)
 			{
 				if(fAngleDeviceZ < -0.2f)
-					fDstAngle -= Time.smoothDeltaTime * fOffSetRot * fAngleDeviceZ;
+					fDstAngle -= Time.smoothDeltaTime * fRotSpeed * fAngleDeviceZ;
 				else if(fAngleDeviceZ > 0.2f)
-					fDstAngle += Time.smoothDeltaTime * fOffSetRot * -fAngleDeviceZ;
+					fDstAngle += Time.smoothDeltaTime * fRotSpeed * -fAngleDeviceZ;
 			}
 			else
 			{
 		        if(Input.GetKey(KeyCode.LeftArrow))
-		        	fDstAngle -= Time.smoothDeltaTime * fOffSetRot;
+		        	fDstAngle -= Time.smoothDeltaTime * fRotSpeed;
 		        else if(Input.GetKey(KeyCode.RightArrow))
-		        	fDstAngle += Time.smoothDeltaTime * fOffSetRot;
+		        	fDstAngle += Time.smoothDeltaTime * fRotSpeed;
 			}
 			
 			bPrevHit = false;

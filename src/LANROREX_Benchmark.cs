@@ -278,9 +278,9 @@ public class LANROREX_Benchmark : MonoBehaviour
 		IncreaseCullingDistance(_iDistance);
 	}
 	
-	private void IncreaseQuality(int _iMobileType, int iQuality, bool _b)
+	private void IncreaseQuality(int _iMobileType, int _iQuality, bool _b)
 	{
-		switch(iQuality)
+		switch(_iQuality)
 		{
 			//Bloom
 			case 7:					
@@ -351,12 +351,12 @@ public class LANROREX_Benchmark : MonoBehaviour
 		}
 	}
 	
-	private void DecreaseQuality(int _iMobileType, int iQuality)
+	private void DecreaseQuality(int _iMobileType, int _iQuality)
 	{	
 		if (iScreenType == 2)
 		{
 			//HIGH and BEST
-			switch(iQuality)
+			switch(_iQuality)
 			{			
 				//Bloom
 				case 9:					
@@ -383,7 +383,7 @@ public class LANROREX_Benchmark : MonoBehaviour
 		}
 		else if (iScreenType == 0)
 		{
-			switch(iQuality)
+			switch(_iQuality)
 			{			
 				//Ambiant caustic
 				case 9:					

@@ -185,7 +185,7 @@ public class AiEnemyPalais : MonoBehaviour
 		if(collision.rigidbody != null)
 		{
 			fRedColor = 0.7f;
-			scrptSound.PlayerPaletBoingPlayer();
+			scrptSound.PlayPaletBoingPlayer();
 		}
 	}
 	

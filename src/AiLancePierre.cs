@@ -170,8 +170,6 @@ public class AiLancePierre : MonoBehaviour
 	
     Vector3 PullRayCast(Vector2 _vPos) 
     {
-		bool bHit = false;
-		
         Vector3 vHit = new Vector3(0,0,0); 
 		
         Ray camRay = camCurCam.ScreenPointToRay(_vPos);
@@ -190,13 +188,11 @@ public class AiLancePierre : MonoBehaviour
     {
 		bool bHit = false;
 		
-        Vector3 vHit = new Vector3(0,0,0); 
-		
         Ray camRay = camCurCam.ScreenPointToRay(_vPos);
             
-		int iFloorMask = 1 << LayerMask.NameToLayer("Bonus");
-		RaycastHit floorHit;
-		if(Physics.Raycast(camRay, out floorHit, 7, iFloorMask))
+		int iPierreMask = 1 << LayerMask.NameToLayer("Bonus");
+		RaycastHit pierreHit;
+		if(Physics.Raycast(camRay, out pierreHit, 7, iPierreMask))
 		{	
 			bHit = true;
 		}

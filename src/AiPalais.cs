@@ -92,7 +92,7 @@ public class AiPalais : MonoBehaviour
 		}
 		else
 		{
-			scrptSound.PlayerPaletBoingPlayer();
+			scrptSound.PlayPaletBoingPlayer();
 		}
 	}
 }

@@ -269,7 +269,7 @@ public class AiPlayerPalais : MonoBehaviour
 		if(collision.rigidbody != null)
 		{
 			fGreenColor = 1f;
-			scrptSound.PlayerPaletBoingPlayer();
+			scrptSound.PlayPaletBoingPlayer();
 		}
 	}
 

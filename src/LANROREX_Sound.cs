@@ -161,7 +161,7 @@ public class LANROREX_Sound : MonoBehaviour
 		asPalet.Play();
 	}
 	
-	public void PlayerPaletBoingPlayer()
+	public void PlayPaletBoingPlayer()
 	{
 		asPaletPlayer.Play();
 	}
@@ -310,15 +310,15 @@ public class LANROREX_Sound : MonoBehaviour
 		{
 				alCurrentSoundPaused.Clear();
 			
-			foreach(DictionaryEntry obj in alCurrentSoundToPause)
+			foreach(DictionaryEntry entry in alCurrentSoundToPause)
 			{
-				if(obj.Value != null)
+				if(entry.Value != null)
 				{
-					AudioSource au = ((AudioSource)obj.Value);
+					AudioSource au = ((AudioSource)entry.Value);
 					if(au.isPlaying)
 					{
 						au.Pause();
-						alCurrentSoundPaused.Add(obj.Key, obj.Value);
+						alCurrentSoundPaused.Add(entry.Key, entry.Value);
 					}
 				}
 			}
@@ -326,12 +326,11 @@ public class LANROREX_Sound : MonoBehaviour
 		// Resume : Play all saved sounds
 		else
 		{
-			foreach(DictionaryEntry obj in alCurrentSoundPaused)
+			foreach(DictionaryEntry entry in alCurrentSoundPaused)
 			{
-				if(obj.Value != null)
+				if(entry.Value != null)
 				{
-					AudioSource au = (AudioSource)obj.Value;
-					au.Play();
+					((AudioSource)entry.Value).Play();
 				}
 			}
 		}

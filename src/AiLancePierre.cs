@@ -419,7 +419,7 @@ public class AiLancePierre : MonoBehaviour
 			trsfPierreInitPos.parent = trsfElementsParent;
 			trsfPierre.parent = trsfElementsParent;
 			
-			if(!scrptPierre.bIsStartBonus)
+			if(!scrptPierre.bIsStarBonus)
 			{
 				LookAtScene();
 			}

@@ -9,7 +9,7 @@ public class AiPierre : MonoBehaviour
 	
 	private Transform trsfCurTransform;
 	
-	public bool bIsStartBonus;
+	public bool bIsStarBonus;
 
 	float fForce;
 	bool bDetached = false;
@@ -245,7 +245,7 @@ public class AiPierre : MonoBehaviour
 		vForce = _trsfPointZero.position - trsfCurTransform.position;
 		rigidbody.AddForce(vForce * fForce , ForceMode.Impulse);
 		
-		if(bIsStartBonus)
+		if(bIsStarBonus)
 		{
 			rigidbody.drag = 10;
 			rigidbody.freezeRotation = false;
@@ -267,11 +267,11 @@ public class AiPierre : MonoBehaviour
 	{
 		bHitten = false;
 		bIsBombeBonus = false;
-		bIsStartBonus = false;
+		bIsStarBonus = false;
 		
 		if(_iIndice == 1)
 		{
-			bIsStartBonus = true;
+			bIsStarBonus = true;
 		}
 		else if(_iIndice == 2)
 		{
@@ -279,12 +279,12 @@ public class AiPierre : MonoBehaviour
 		}
 		
 		trsfOursin.particleEmitter.emit = bIsBombeBonus;
-		trsfOursin.gameObject.active = !bIsStartBonus;
-		trsfEtoile.gameObject.SetActiveRecursively(bIsStartBonus);
+		trsfOursin.gameObject.active = !bIsStarBonus;
+		trsfEtoile.gameObject.SetActiveRecursively(bIsStarBonus);
 		
 		collider.enabled = true;
 		
-		if(bIsStartBonus)
+		if(bIsStarBonus)
 		{
 			fForce = 15;
 		}
@@ -303,7 +303,7 @@ public class AiPierre : MonoBehaviour
 	{
 		if(!bHitten)
 		{
-			if(bIsStartBonus)
+			if(bIsStarBonus)
 			{
 				trsfEtoile.gameObject.SetActiveRecursively(false);
 				rigidbody.velocity = new Vector3(0,0,0);

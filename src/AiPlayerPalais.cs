@@ -217,12 +217,12 @@ public class AiPlayerPalais : MonoBehaviour
 	private bool HitGroundExt(Vector3 _vPos)
 	{
 		bool		bRetVal = false;
-		Vector3 	vRetVal = _vPos;
-		vRetVal.y++;
-		Ray 		ray = new Ray(vRetVal,vDown);
+		Vector3 	vRayOrigin = _vPos;
+		vRayOrigin.y++;
+		Ray 		ray = new Ray(vRayOrigin,vDown);
 		RaycastHit 	hitInfo;
-		int 		iLayerNoLight = 1 << LayerMask.NameToLayer("CollideWithPlayer");
-		if (Physics.Raycast(ray, out hitInfo, 3.0f,iLayerNoLight))
+		int 		iLayerCollideWithPlayer = 1 << LayerMask.NameToLayer("CollideWithPlayer");
+		if (Physics.Raycast(ray, out hitInfo, 3.0f,iLayerCollideWithPlayer))
 		{
 			bRetVal = true;
 		}
@@ -237,8 +237,8 @@ public class AiPlayerPalais : MonoBehaviour
 		Ray 		ray = camCurCam.ScreenPointToRay(_vPos);
 		RaycastHit 	hitInfo;
 
-		int 		iLayerNoLight = 1 << LayerMask.NameToLayer("Bonus");
-		if (Physics.Raycast(ray, out hitInfo, 10.0f,iLayerNoLight))
+		int 		iLayerBonus = 1 << LayerMask.NameToLayer("Bonus");
+		if (Physics.Raycast(ray, out hitInfo, 10.0f,iLayerBonus))
 		{
 			AiPlayerPalais 		scrptPlayerPalais = hitInfo.transform.GetComponent<AiPlayerPalais>();
 			if(scrptPlayerPalais != null)
@@ -255,8 +255,8 @@ public class AiPlayerPalais : MonoBehaviour
 		Vector3		vPos = new Vector3(0,0,0);
 		Ray 		ray = camCurCam.ScreenPointToRay(_vPos);
 		RaycastHit 	hitInfo;
-		int 		iLayerNoLight = 1 << LayerMask.NameToLayer("MiniGameAsset");
-		if (Physics.Raycast(ray, out hitInfo, 10.0f, iLayerNoLight))
+		int 		iLayerMiniGameAsset = 1 << LayerMask.NameToLayer("MiniGameAsset");
+		if (Physics.Raycast(ray, out hitInfo, 10.0f, iLayerMiniGameAsset))
 		{
 			vPos = hitInfo.point + vOffSet;
 		}

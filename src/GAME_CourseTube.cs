@@ -212,24 +212,24 @@ public class GAME_CourseTube : LANROREX_Game
 			break;
 		case LANROREX_Statics.eBonus.Explode	:	
 			
-			AiBonusCourseTube scrpt = null;
+			AiBonusCourseTube scrptCurBonus = null;
 			
 			while(alMalus.Count > 0){
-				scrpt = (AiBonusCourseTube)alMalus[0];
+				scrptCurBonus = (AiBonusCourseTube)alMalus[0];
 				
-				if(scrpt != null){
-					Instantiate(scrptVariables.scrptParticles.trsfParticleLightningBig, scrpt.transform.position, Quaternion.identity);
-					Destroy(scrpt.gameObject);	
+				if(scrptCurBonus != null){
+					Instantiate(scrptVariables.scrptParticles.trsfParticleLightningBig, scrptCurBonus.transform.position, Quaternion.identity);
+					Destroy(scrptCurBonus.gameObject);	
 				}
 				
 				alMalus.RemoveAt(0);
 			}
 			
 			while(alBonus.Count > 0){
-				scrpt = (AiBonusCourseTube)alBonus[0];
+				scrptCurBonus = (AiBonusCourseTube)alBonus[0];
 				
-				if(scrpt != null){
-					scrpt.Hit(null);
+				if(scrptCurBonus != null){
+					scrptCurBonus.Hit(null);
 					iCombo++;
 					fCurFScore += 10.0f;
 				}

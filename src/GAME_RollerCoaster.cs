@@ -130,16 +130,16 @@ public class GAME_RollerCoaster : LANROREX_Game
 	{
 		int iNumShot  = _iNumShot;
 		Ray ray 		= trsfExplorationCam.camera.ScreenPointToRay (_vPos);
-		int GameLayer	= 1 << LayerMask.NameToLayer ("Bonus");
+		int iBonusMask	= 1 << LayerMask.NameToLayer ("Bonus");
 		
-		RaycastHit	r;
+		RaycastHit	hit;
 		
 	
-		if (Physics.Raycast(ray, out r, 55f, GameLayer))
+		if (Physics.Raycast(ray, out hit, 55f, iBonusMask))
 		{
-			Instantiate(scrptVariables.scrptParticles.trsfParticleHit, r.transform.position, Quaternion.identity);
+			Instantiate(scrptVariables.scrptParticles.trsfParticleHit, hit.transform.position, Quaternion.identity);
 			
-			AiBonusRollerCoaster scrptBonus = r.transform.GetComponent<AiBonusRollerCoaster>();
+			AiBonusRollerCoaster scrptBonus = hit.transform.GetComponent<AiBonusRollerCoaster>();
 		
 			if(scrptBonus)
 			{
@@ -181,15 +181,15 @@ public class GAME_RollerCoaster : LANROREX_Game
 	}
 	void CreateBonus()
 	{
-		GameObject bonusGO = Instantiate(goBonusToInstantiate) as GameObject;
+		GameObject goBonus = Instantiate(goBonusToInstantiate) as GameObject;
 		
-		AiBonusRollerCoaster scrBonusRolCosta = bonusGO.GetComponent<AiBonusRollerCoaster>();
+		AiBonusRollerCoaster scrptBonusRollerCoaster = goBonus.GetComponent<AiBonusRollerCoaster>();
 		
-		scrBonusRolCosta.Init(Random.Range(1f, 2f), bBonusInterpolation, trsfSpline2, CreateGenericBonus(), fBonusTranslateSpeed);
+		scrptBonusRollerCoaster.Init(Random.Range(1f, 2f), bBonusInterpolation, trsfSpline2, CreateGenericBonus(), fBonusTranslateSpeed);
 		
-		if(scrBonusRolCosta.scrptBonus == null)
+		if(scrptBonusRollerCoaster.scrptBonus == null)
 		{
-			alBonus.Add(scrBonusRolCosta);
+			alBonus.Add(scrptBonusRollerCoaster);
 		}
 	}
 	

@@ -28,9 +28,9 @@ public class AiBonusPalaisSpawner : MonoBehaviour
 			_scrptBonus.transform.position = trsfChild[iIndice].position;
 			_scrptBonus.transform.rotation = trsfChild[iIndice].rotation;
 			_scrptBonus.transform.localScale = new Vector3(0.5f,0.5f,0.5f);
-			AiBonusPalais bPalai = _scrptBonus.transform.gameObject.AddComponent<AiBonusPalais>();
-			bPalai.scrptVariables = _scrptVariables;
-			bPalai.scrptBonusPalaisSpawner = this;
+			AiBonusPalais scrptBonusPalais = _scrptBonus.transform.gameObject.AddComponent<AiBonusPalais>();
+			scrptBonusPalais.scrptVariables = _scrptVariables;
+			scrptBonusPalais.scrptBonusPalaisSpawner = this;
 		}
 	}
 	

@@ -67,7 +67,7 @@ public class GAME_LancePierre : LANROREX_Game
 		if(fBonusApparitionTimer > fBonusApparitionTimerMax)
 		{
 			fBonusApparitionTimer = 0;
-			fBonusApparitionTimerMax = fBonusApparitionTimerMax = UnityEngine.Random.Range(5f, 8f);
+			fBonusApparitionTimerMax = UnityEngine.Random.Range(5f, 8f);
 			
 			if(scrptBonusSpawner.IsDispatchBonusAvailable())
 			{

@@ -70,14 +70,14 @@ public class GAME_Palais : LANROREX_Game
 		if(fBonusApparitionTimer > fBonusApparitionTimerMax)
 		{
 			fBonusApparitionTimer = 0;
-			fBonusApparitionTimerMax = fBonusApparitionTimerMax = Random.Range(5f,8f);
+			fBonusApparitionTimerMax = Random.Range(5f,8f);
 			if(scrptBonusPalaisSpawner.IsDispatchBonusAvailable())
 			{
-				AiBonus bBOnus = CreateGenericBonus();
-				if(bBOnus != null)
+				AiBonus scrptNewBonus = CreateGenericBonus();
+				if(scrptNewBonus != null)
 				{
-					scrptBonusPalaisSpawner.DispatchBonus(bBOnus,scrptVariables);
-					Transform		trsfNewParticle = Instantiate(scrptVariables.scrptParticles.trsfParticleHit, bBOnus.transform.position, Quaternion.identity) as Transform;
+					scrptBonusPalaisSpawner.DispatchBonus(scrptNewBonus,scrptVariables);
+					Transform		trsfNewParticle = Instantiate(scrptVariables.scrptParticles.trsfParticleHit, scrptNewBonus.transform.position, Quaternion.identity) as Transform;
 				}
 			}
 		}

@@ -233,8 +233,7 @@ public class GAME_TapeTaupe : LANROREX_Game
 		for (int i = 0; i < lenghtTaupes ; i++)
 		{
 			
-			float fSpawnTime = fCurSpawnTime;
-			fPosSpawnTimeLineTmp += fSpawnTime;
+			fPosSpawnTimeLineTmp += fCurSpawnTime;
 			
 			//Random hole
 			int iIndiceFreeHoles = UnityEngine.Random.Range(0, lstFreeHoles.Count);
@@ -295,16 +294,14 @@ public class GAME_TapeTaupe : LANROREX_Game
 		int iHole = (int)lstFreeHoles[iIndiceFreeHoles];
 		lstFreeHoles.RemoveAt(iIndiceFreeHoles);
 		
-		float fSpawnTime = fCurSpawnTime;
-			
 		bool bMalus = UnityEngine.Random.value < 0.3f;
 		if ( bMalus == true)
 		{
-			_Taupe.Activate(trsfHoles[iHole].transform.position, fSpawnTime, iHole, fCurSpeedApparition, fCurSpeedDisapear, fCurTimeStay, fCurYOffset, bMalus, CreateGenericBonus());
+			_Taupe.Activate(trsfHoles[iHole].transform.position, fCurSpawnTime, iHole, fCurSpeedApparition, fCurSpeedDisapear, fCurTimeStay, fCurYOffset, bMalus, CreateGenericBonus());
 		}
 		else
 		{
-			_Taupe.Activate(trsfHoles[iHole].transform.position, fSpawnTime, iHole, fCurSpeedApparition, fCurSpeedDisapear, fCurTimeStay, fCurYOffset, bMalus, null);
+			_Taupe.Activate(trsfHoles[iHole].transform.position, fCurSpawnTime, iHole, fCurSpeedApparition, fCurSpeedDisapear, fCurTimeStay, fCurYOffset, bMalus, null);
 		}
 	}
 	

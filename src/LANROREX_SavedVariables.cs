@@ -85,13 +85,13 @@ public class LANROREX_SavedVariables : MonoBehaviour
 	// Check if we must display the rate popup
 	public bool DisplayRatePopup()
 	{
-		bool b = PlayerPrefs.GetInt("bDontWantToRate", 0) == 1;
+		bool bDontWantToRate = PlayerPrefs.GetInt("bDontWantToRate", 0) == 1;
 		bool bRated = PlayerPrefs.GetInt("bRated", 0) == 1;
 		
 		int iNumber = PlayerPrefs.GetInt("LaunchNumber", 0)+1;
 		PlayerPrefs.SetInt("LaunchNumber", iNumber);
 		
-		if(!b && !bRated && iNumber%5 == 0)
+		if(!bDontWantToRate && !bRated && iNumber%5 == 0)
 		{
 			PlayerPrefs.SetInt("LaunchNumber", 0);
 			return true;
@@ -272,7 +272,7 @@ public class LANROREX_SavedVariables : MonoBehaviour
 	
 	public int GetAvancement(int _iPlayerIndice)
 	{
-		int iCurAvancement = 0;
+		int iAvancement = 0;
 		
 		int iCountCharacter = 0;
 		for(int i = 0; i < 8; i++)
@@ -288,13 +288,13 @@ public class LANROREX_SavedVariables : MonoBehaviour
 			{
 				str = _iPlayerIndice+"_structLevel_"+i+"_structMiniGame_"+j;
 				
-				iCurAvancement += Mathf.Clamp(PlayerPrefs.GetInt(str+"_iTrophy", 0), 0, 3);
+				iAvancement += Mathf.Clamp(PlayerPrefs.GetInt(str+"_iTrophy", 0), 0, 3);
 			}
 		}
 		
-		iCurAvancement = iCountCharacter+Mathf.CeilToInt(iCurAvancement/150f*90f);
+		iAvancement = iCountCharacter+Mathf.CeilToInt(iAvancement/150f*90f);
 
-		PlayerPrefs.SetInt(_iPlayerIndice+"_Avancement", iCurAvancement);
+		PlayerPrefs.SetInt(_iPlayerIndice+"_Avancement", iAvancement);
 		
 		return PlayerPrefs.GetInt(_iPlayerIndice+"_Avancement", -1);
 	}
@@ -330,18 +330,18 @@ public class LANROREX_SavedVariables : MonoBehaviour
 		if(_iPlayerIndice == iCurPlayer)
 		{
 			UnityEngine.Debug.Log(" on delete le player courant : "+iCurPlayer);
-			bool b = false;
+			bool bPlayerFound = false;
 			for(int i = 0; i < 3; i++)
 			{
 				if(tiExistingPlayer[i] != -1)
 				{
-					b = true;
+					bPlayerFound = true;
 					LoadPlayer(i);
 					break;
 				}
 			}
 			
-			if(!b) LoadPlayer(0);
+			if(!bPlayerFound) LoadPlayer(0);
 		}
 	}
 	
@@ -364,35 +364,35 @@ public class LANROREX_SavedVariables : MonoBehaviour
 	// Returns the value of the level to unlock
 	private int ComputeUnlock()
 	{
-		int i = 0;
+		int iNbTrophies = 0;
 		int iMax;
 		int iNewUnlock = -1;
 		
 		if(!bLiteVersion)
 		{
 			// For each level, check the mini games of the previous level
-			for(int f = 1; f < 3; f++)
+			for(int iLevel = 1; iLevel < 3; iLevel++)
 			{
-				if(f < 3)
+				if(iLevel < 3)
 				{
 					iMax = 5;
 					
 					for(int m = 0; m < 10; m++)
 					{
-						if(m < iMax && tstructLevels[f-1].tsMiniGames[m].iTrophy > 0)
+						if(m < iMax && tstructLevels[iLevel-1].tsMiniGames[m].iTrophy > 0)
 						{
-							i++;
+							iNbTrophies++;
 						}
 					}
 				}
-				else if(f == 3)
+				else if(iLevel == 3)
 				{
 					iMax = 30;
 					for(int m = 0; m < 10; m++)
 					{
-						if(tstructLevels[f-1].tsMiniGames[m].iTrophy > 0 && tstructLevels[f-2].tsMiniGames[m].iTrophy > 0 && tstructLevels[f-3].tsMiniGames[m].iTrophy > 0)
+						if(tstructLevels[iLevel-1].tsMiniGames[m].iTrophy > 0 && tstructLevels[iLevel-2].tsMiniGames[m].iTrophy > 0 && tstructLevels[iLevel-3].tsMiniGames[m].iTrophy > 0)
 						{
-							i+=3;
+							iNbTrophies+=3;
 						}
 					}
 				}
@@ -401,25 +401,25 @@ public class LANROREX_SavedVariables : MonoBehaviour
 					iMax = 10;
 					for(int m = 0; m < iMax; m++)
 					{
-						if(tstructLevels[f-1].tsMiniGames[m].iTrophy > 0) i++;
+						if(tstructLevels[iLevel-1].tsMiniGames[m].iTrophy > 0) iNbTrophies++;
 					}
 				}
 				
-				if(i == iMax)
+				if(iNbTrophies == iMax)
 				{
-					if(!tstructLevels[f].bDebloqued) iNewUnlock = f;
-					tstructLevels[f].bDebloqued = true;
+					if(!tstructLevels[iLevel].bDebloqued) iNewUnlock = iLevel;
+					tstructLevels[iLevel].bDebloqued = true;
 					
-					PlayerPrefs.SetInt(iCurPlayer+"_structLevel_bDebloqued_"+f, 1);
+					PlayerPrefs.SetInt(iCurPlayer+"_structLevel_bDebloqued_"+iLevel, 1);
 				}
 				else
 				{
-					tstructLevels[f].bDebloqued = false;
+					tstructLevels[iLevel].bDebloqued = false;
 
-					PlayerPrefs.SetInt(iCurPlayer+"_structLevel_bDebloqued_"+f, 0);
+					PlayerPrefs.SetInt(iCurPlayer+"_structLevel_bDebloqued_"+iLevel, 0);
 				}
 				
-				i = 0;
+				iNbTrophies = 0;
 			}
 		}
 		

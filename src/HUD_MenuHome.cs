@@ -554,10 +554,10 @@ public class HUD_MenuHome : MonoBehaviour
 		{
 			for (int i = 0 ; i < 5 ; i++)
 			{
-                bool b = scrptSavedVariables.tstructLevels[i].bDebloqued;
+                bool bDebloqued = scrptSavedVariables.tstructLevels[i].bDebloqued;
 
 				ActivateGuiElement(scrptBtnLevels[i], _b);
-                ActivateGuiElement(scrptLblLockersLevel[i], !b);
+                ActivateGuiElement(scrptLblLockersLevel[i], !bDebloqued);
 			}
 		}
 		else
@@ -579,16 +579,13 @@ public class HUD_MenuHome : MonoBehaviour
 		{
 			for (int i = 0 ; i < 8 ; i++)
 			{
-                bool bLocked = scrptSavedVariables.tstructCharacters[i].bDebloqued;
+                bool bDebloqued = scrptSavedVariables.tstructCharacters[i].bDebloqued;
 				
                 ActivateGuiElement(scrptBtnCharacters[i], _b);
                 
-				if(!bLocked)
+				if(!bDebloqued)
 				{
-					string _sz = string.Empty;
-					_sz = scrptSavedVariables.tstructCharacters[i].iPrice + string.Empty;
-					
-					scrptBtnCharacters[i].SetText(_sz);
+					scrptBtnCharacters[i].SetText(scrptSavedVariables.tstructCharacters[i].iPrice + string.Empty);
 				}
 				else
 				{

@@ -107,15 +107,15 @@ public class HUD_MiniGame : MonoBehaviour {
 			}
 			scrptLblTitle.SetText(Language.Get("MINI_GAME_"+scrptCurGame.iMiniGameIndice));
 			scrptLblScore.SetText(scrptVariables.GetScriptSavedVariable().tCurstructLevels.tsMiniGames[scrptCurGame.iMiniGameIndice].iScore+"");
-			int n=scrptVariables.GetScriptSavedVariable().tCurstructLevels.tsMiniGames[scrptCurGame.iMiniGameIndice].iTrophy;
+			int iTrophy=scrptVariables.GetScriptSavedVariable().tCurstructLevels.tsMiniGames[scrptCurGame.iMiniGameIndice].iTrophy;
 			for(int i=0;i<4;i++){
-				if(i!=n){
+				if(i!=iTrophy){
 					ActivateGuiElement(scrptLblTrophies[i],false);
 				}
 				alCurrentWindowToDelete.Add(scrptLblTrophies[i]);
 			}
-			ActivateGuiElement(scrptLblTrophies[n],true);
-			alCurrentWindow.Add(scrptLblTrophies[n]);
+			ActivateGuiElement(scrptLblTrophies[iTrophy],true);
+			alCurrentWindow.Add(scrptLblTrophies[iTrophy]);
 		}else{
 			foreach(HUD_Element elts in alContactElements){
 				elts.DestroyElement();
@@ -137,10 +137,10 @@ public class HUD_MiniGame : MonoBehaviour {
 					2,LANROREX_Statics.GuiAnchor.MiddleCenter,"",TextAnchor.MiddleRight);
 				alTutorialElements.Add(scrptLblTutorial);
 			}
-			string tempText=Language.Get("MINI_GAME_TUTORIAL_"+scrptCurGame.iMiniGameIndice);
-			tempText=scrptVariables.scrptHud.ExtractCharacterName(tempText);
+			string sTutorialText=Language.Get("MINI_GAME_TUTORIAL_"+scrptCurGame.iMiniGameIndice);
+			sTutorialText=scrptVariables.scrptHud.ExtractCharacterName(sTutorialText);
 			scrptLblTextExplain=scrptVariables.scrptHud.CreateGuiLabel("",712f,320f,
-				2,LANROREX_Statics.GuiAnchor.MiddleCenter,tempText,TextAnchor.MiddleCenter);
+				2,LANROREX_Statics.GuiAnchor.MiddleCenter,sTutorialText,TextAnchor.MiddleCenter);
 			alTutorialElements.Add(scrptLblTextExplain);
 			
 			scrptLblContactCadre=scrptVariables.scrptHud.CreateGuiLabel("Cadre",712f,384f, 0,

@@ -186,11 +186,11 @@ public class GAME_123Soleil : LANROREX_Game
     {
 		
         Ray ray = Camera.main.ScreenPointToRay(_vPos);
-        int mask2 = 1 << LayerMask.NameToLayer("BonusGeneric");
-        RaycastHit hit2;
-        if (Physics.Raycast(ray, out hit2, 1.5f, mask2))
+        int iLayer = 1 << LayerMask.NameToLayer("BonusGeneric");
+        RaycastHit hit;
+        if (Physics.Raycast(ray, out hit, 1.5f, iLayer))
         {
-            AiBonus scrptBonus = hit2.transform.GetComponentInChildren<AiBonus>();
+            AiBonus scrptBonus = hit.transform.GetComponentInChildren<AiBonus>();
             if (scrptBonus!= null)
             {
                 scprtCurBonus = scrptBonus;
@@ -237,14 +237,14 @@ public class GAME_123Soleil : LANROREX_Game
     public void SomeOneWon(Transform _trsfWinner)
     {
         Ai123Soleil scrpt123Soleil = null;
-        ArrayList lstCurrentState = new ArrayList();
+        ArrayList lstDistances = new ArrayList();
         float fPlayerDistance = 0.0f;
         foreach (Transform t in trsfPlayers)
         {
             scrpt123Soleil = t.GetComponent<Ai123Soleil>();
             scrpt123Soleil.GameEnded();
             float fDist = scrpt123Soleil.GetDistance();
-            lstCurrentState.Add(fDist);
+            lstDistances.Add(fDist);
             if (t == trsfPlayer)
             {
                 fPlayerDistance = fDist;
@@ -252,7 +252,7 @@ public class GAME_123Soleil : LANROREX_Game
         }
 		
 		
-        lstCurrentState.Sort();
+        lstDistances.Sort();
 		
 		
         _trsfWinner.animation.CrossFade("idlespecial");
@@ -275,7 +275,7 @@ public class GAME_123Soleil : LANROREX_Game
 
     public void SwitchLooktAt(Transform _trsfMoved)
     {
-        if ((bool)_trsfMoved)
+        if (_trsfMoved)
         {
             scrptCamera.SetModeLookAtLooser(_trsfMoved);
         }

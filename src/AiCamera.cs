@@ -123,8 +123,7 @@ public class AiCamera : MonoBehaviour
 		transform.LookAt (  trsfPlayer.position );
 		
 		vCamPos = vCamPos - vCamNewPos;
-		float distance = vCamPos.sqrMagnitude;
-		if ( distance < 1.0f)
+		if ( vCamPos.sqrMagnitude < 1.0f)
 		{
 			StateMethod = EnterIntroRotate;
 		}
@@ -144,8 +143,7 @@ public class AiCamera : MonoBehaviour
 		transform.RotateAround ( trsfPlayer.position , Vector3.up , fSmooth * Time.deltaTime);
 		
 		// check if done.
-		Vector3 v = transform.forward.normalized ;
-		float fDot = Vector3.Dot ( v , trsfPlayer.forward );
+		float fDot = Vector3.Dot ( transform.forward.normalized , trsfPlayer.forward );
 		
 		if ( fDot > 0.97f )
 		{

@@ -123,8 +123,7 @@ public class AiCoffre : MonoBehaviour
 		if ( fTimer <= 0.0f)
 		{
 			scrptVariables.scrptSound.PlayMoney ();
-			Vector3 v = new Vector3 ( 0.0f , 0.6f , 0.0f);
-			Instantiate ( goParticleToInstantiate , transform.position + v, transform.rotation);
+			Instantiate ( goParticleToInstantiate , transform.position + new Vector3 ( 0.0f , 0.6f , 0.0f), transform.rotation);
 			Destroy ( gameObject );
 		}
 	}

@@ -770,8 +770,7 @@ public class LANROREX_Game : MonoBehaviour
 		goFader = Instantiate(goFaderToInstantiate) as GameObject;		//	Fondu + permet de changer de position plus facilement
 
 
-        CameraFade fade = goFader.GetComponent<CameraFade>();
-        fade.Fade(1, 1, 1);
+		goFader.GetComponent<CameraFade>().Fade(1, 1, 1);
 
 		fTimerFade = 0;
 		
@@ -970,8 +969,7 @@ public class LANROREX_Game : MonoBehaviour
 		trsfExplorationCam.gameObject.layer = LayerMask.NameToLayer("Default");
 		
 		goFader = Instantiate(goFaderToInstantiate) as GameObject;		//	Fondu + permet de changer de position plus facilement
-        CameraFade fade = goFader.GetComponent<CameraFade>();
-        fade.Fade(1, 1, 1);
+		goFader.GetComponent<CameraFade>().Fade(1, 1, 1);
 		
 		trsfShowerParticle.gameObject.active = false;
 		

@@ -38,8 +38,8 @@ public class LANROREX_LogoScene : MonoBehaviour {
 
     private void Fade ()
     {
-        GameObject GUIFader = Instantiate(trsfFaderToInstantiate.gameObject) as GameObject;
-        GUIFader.GetComponent<CameraFade>().Fade(0.7f, 0.0f, 0.7f);
+        GameObject goFader = Instantiate(trsfFaderToInstantiate.gameObject) as GameObject;
+        goFader.GetComponent<CameraFade>().Fade(0.7f, 0.0f, 0.7f);
     }
 
     private void EnterLogoMimeno ()

@@ -133,8 +133,8 @@ public class AiPlayer : MonoBehaviour
 	/// </summary>
 	public void GoToMiniGame(int _iMiniGameIndice)
 	{
-		transform.position = scrptVariables.scrptMiniGames[_iMiniGameIndice].trsfPosPLayerEndGame.transform.position;
-		transform.rotation = scrptVariables.scrptMiniGames[_iMiniGameIndice].trsfPosPLayerEndGame.transform.rotation;
+		transform.position = scrptVariables.scrptMiniGames[_iMiniGameIndice].trsfPosPLayerEndGame.position;
+		transform.rotation = scrptVariables.scrptMiniGames[_iMiniGameIndice].trsfPosPLayerEndGame.rotation;
 		scrptVariables.scrptMiniGames[_iMiniGameIndice].OnTriggerEnter(collider);
 		
 		scrptVariables.scrptCamera.ChangeMode("idle");
@@ -382,9 +382,6 @@ public class AiPlayer : MonoBehaviour
     /// </summary>
     void UpdateTurtlePosition()
     {
-        Vector3 vPos = myTransform.position;
-        vPos.y += 3;
-
         if (bReady)
         {
             float fRight = myTransform.right.y; // 1 = true right, 0 = no change, -1 = true left

@@ -6,9 +6,9 @@ public class LANROREX_CharacterTangentSolver : MonoBehaviour
 	
 	void Start()
 	{
-        foreach (SkinnedMeshRenderer mesh in tMeshToTangentSolve)
+        foreach (SkinnedMeshRenderer oSkinnedMeshRenderer in tMeshToTangentSolve)
         {
-            TangentSolver.Solve(mesh.sharedMesh, true);
+            TangentSolver.Solve(oSkinnedMeshRenderer.sharedMesh, true);
         }
 	}
 	

@@ -43,17 +43,17 @@ public class LANROREX_Variables : MonoBehaviour
 		
 		// Check if there is already a saved variable in the world
 		GameObject goSaved = GameObject.FindGameObjectWithTag("SavedVariables");
-		bool b = false;
+		bool bSavedVariablesCreated = false;
 		if(goSaved == null) 
 		{
-			b = true;
+			bSavedVariablesCreated = true;
 			goSaved = Instantiate(Resources.Load("Tweaks/LANROREX_SavedVariables")) as GameObject;
 		}
 			
 		
 		scrptSavedVariables = goSaved.GetComponent<LANROREX_SavedVariables>();
 		
-		if(b && Application.platform == RuntimePlatform.OSXEditor)
+		if(bSavedVariablesCreated && Application.platform == RuntimePlatform.OSXEditor)
 		{
 			scrptSavedVariables.tCurstructCharacters = scrptSavedVariables.tstructCharacters[0];
 			scrptSavedVariables.tCurstructLevels = scrptSavedVariables.tstructLevels[0];

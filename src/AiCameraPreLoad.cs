@@ -25,8 +25,8 @@ public class AiCameraPreLoad : MonoBehaviour
 		goBlackScreen.guiTexture.pixelInset = new Rect(0,0,Screen.width,Screen.height);
 
 		//now launch the fading out process
-		GameObject fader = Instantiate(goFaderToInstantiate) as GameObject;
-	    fader.GetComponent<CameraFade>().FadeOut(2.0f ,1.0f);
+		GameObject goFader = Instantiate(goFaderToInstantiate) as GameObject;
+	    goFader.GetComponent<CameraFade>().FadeOut(2.0f ,1.0f);
 	}
 	
 	private void Update ()

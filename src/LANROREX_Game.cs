@@ -523,30 +523,30 @@ public class LANROREX_Game : MonoBehaviour
 	//-------------------------------------------------------------------------------------
 	private bool TapDetection()
 	{
-		bool b = false;
+		bool bRetVal = false;
  		if(scprtCurBonus != null)
 		{
 			if(bMobile)
 			{					
 				if(Input.touchCount == 1)
-					b = RayCastBonus(Input.GetTouch(0).position);
+					bRetVal = RayCastBonus(Input.GetTouch(0).position);
 			
 				else if(Input.touchCount == 2)
 				{
-					b = RayCastBonus(Input.GetTouch(0).position);
+					bRetVal = RayCastBonus(Input.GetTouch(0).position);
 					
-					if(!b) 
-						b = RayCastBonus(Input.GetTouch(1).position);
+					if(!bRetVal) 
+						bRetVal = RayCastBonus(Input.GetTouch(1).position);
 				}
 			}
 			else
 			{
 				//si on clic ...
 				if(Input.GetMouseButton(0))
-					b = RayCastBonus(Input.mousePosition);
+					bRetVal = RayCastBonus(Input.mousePosition);
 			}
 		}
-		return b;
+		return bRetVal;
 	}
 	
 	//-------------------------------------------------------------------------------------

@@ -33,8 +33,8 @@ public class AiCameraCourseTube : MonoBehaviour
 		bCol.center = new Vector3(0, 0.0f, -1f);
 		gameObject.layer = LayerMask.NameToLayer("Bonus");
 		bCol.isTrigger = true;
-		Rigidbody rbCol = gameObject.AddComponent<Rigidbody>();
-		rbCol.useGravity = false;
+		Rigidbody rBody = gameObject.AddComponent<Rigidbody>();
+		rBody.useGravity = false;
 
 
 		ComputeDistanceFollow();

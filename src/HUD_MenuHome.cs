@@ -144,9 +144,9 @@ public class HUD_MenuHome : MonoBehaviour
 		 */
 		scrptLblQuitTitle = scrptHud.CreateGuiLabel("cadreSmall", 512f, 404f, 1, LANROREX_Statics.GuiAnchor.MiddleCenter, Language.Get("MAIN_QUIT_CONFIRMATION"), TextAnchor.LowerCenter, null);
 		ActivateGuiElement(scrptLblQuitTitle, false);
-		scrptBtnQuitOK = scrptHud.CreateGuiButton("BtnGreySmall", 642f, 284f, 2, LANROREX_Statics.GuiAnchor.MiddleCenter, Language.Get("MAIN_YES"), TextAnchor.LowerCenter, new Statics.FunctionDelegate(DeleteConfirmationCallBack));
+		scrptBtnQuitOK = scrptHud.CreateGuiButton("BtnGreySmall", 642f, 284f, 2, LANROREX_Statics.GuiAnchor.MiddleCenter, Language.Get("MAIN_YES"), TextAnchor.LowerCenter, new Statics.FunctionDelegate(QuitConfirmationCallBack));
 		ActivateGuiElement(scrptBtnQuitOK, false);
-		scrptBtnQuitCancel = scrptHud.CreateGuiButton("BtnGreySmall", 382f, 284f, 2, LANROREX_Statics.GuiAnchor.MiddleCenter, Language.Get("MAIN_NO"), TextAnchor.LowerCenter, new Statics.FunctionDelegate(DeleteCancelCallBack));
+		scrptBtnQuitCancel = scrptHud.CreateGuiButton("BtnGreySmall", 382f, 284f, 2, LANROREX_Statics.GuiAnchor.MiddleCenter, Language.Get("MAIN_NO"), TextAnchor.LowerCenter, new Statics.FunctionDelegate(QuitCancelCallBack));
 		ActivateGuiElement(scrptBtnQuitCancel, false);
 		
 		
@@ -885,7 +885,7 @@ public class HUD_MenuHome : MonoBehaviour
 	}
 	
 	
-	public void DeleteConfirmationCallBack(HUD_Element _scrptHUDElement)
+	public void QuitConfirmationCallBack(HUD_Element _scrptHUDElement)
 	{
 		ActivateGuiElement(scrptLblQuitTitle, false);
 		ActivateGuiElement(scrptBtnQuitOK, false);
@@ -932,7 +932,7 @@ public class HUD_MenuHome : MonoBehaviour
     	Application.Quit();
 	}
 	
-	public void DeleteCancelCallBack(HUD_Element _scrptHUDElement)
+	public void QuitCancelCallBack(HUD_Element _scrptHUDElement)
 	{
 		ShowHome(true);
 		ActivateGuiElement(scrptLblQuitTitle, false);

@@ -757,13 +757,13 @@ public class HUD_Pause : MonoBehaviour {
 		ShowPauseGame(false);
 		
 		scrptLblQuitTitle = scrptVariable.scrptHud.CreateGuiLabel("cadreSmall", 512, 404, 1, LANROREX_Statics.GuiAnchor.MiddleCenter, Language.Get("MAIN_QUIT_CONFIRMATION"), TextAnchor.MiddleCenter, null);
-	    scrptBtnQuitOK = scrptVariable.scrptHud.CreateGuiButton("BtnGreySmall", 642, 284, 2, LANROREX_Statics.GuiAnchor.MiddleCenter, Language.Get("MAIN_YES"), TextAnchor.MiddleCenter, DeleteConfirmationCallBack, true);
-	    scrptBtnQuitCancel = scrptVariable.scrptHud.CreateGuiButton("BtnGreySmall", 382, 284, 2, LANROREX_Statics.GuiAnchor.MiddleCenter, Language.Get("MAIN_NO"), TextAnchor.MiddleCenter, DeleteCancelCallBack, true);
+	    scrptBtnQuitOK = scrptVariable.scrptHud.CreateGuiButton("BtnGreySmall", 642, 284, 2, LANROREX_Statics.GuiAnchor.MiddleCenter, Language.Get("MAIN_YES"), TextAnchor.MiddleCenter, QuitConfirmationCallBack, true);
+	    scrptBtnQuitCancel = scrptVariable.scrptHud.CreateGuiButton("BtnGreySmall", 382, 284, 2, LANROREX_Statics.GuiAnchor.MiddleCenter, Language.Get("MAIN_NO"), TextAnchor.MiddleCenter, QuitCancelCallBack, true);
 	}
 	
 	
 	// Confirmation HUD 
-	public void DeleteConfirmationCallBack(HUD_Element _scrptHUDElement)
+	public void QuitConfirmationCallBack(HUD_Element _scrptHUDElement)
 	{
 		ActivateGuiElement(scrptLblQuitTitle, false);
 		ActivateGuiElement(scrptBtnQuitOK, false);
@@ -821,7 +821,7 @@ public class HUD_Pause : MonoBehaviour {
 		Application.Quit();	
 	}
 	
-    public void DeleteCancelCallBack(HUD_Element _scrptHUDElement)
+    public void QuitCancelCallBack(HUD_Element _scrptHUDElement)
 	{
 		ShowPauseGame(true);
 		scrptLblQuitTitle.DestroyElement();
